@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Hitting something with either short side ray asks the player controller to steer the enemy back
+/// onto the track.
+/// </summary>
+public class ThiefRay : MonoBehaviour {
+
+	public Transform rightRayObject;
+	public Transform leftRayObject;
+	public LayerMask layerMaskForward;
+
+
+	RaycastHit hit;
+	// Update is called once per frame
+	void Update () {
+		Ray rayRight = new Ray (rightRayObject.position, rightRayObject.forward);
+		if (Physics.Raycast(rayRight,out hit, 5f ,layerMaskForward)) {  
+			PlayerManager.Instance.playerControllerObjRef.KeepThiefOnTrack();
+		}
+		// Both rays start at rightRayObject; only the direction comes from leftRayObject.
+		Ray rayLeft = new Ray (rightRayObject.position, leftRayObject.forward);
+		if (Physics.Raycast(rayLeft,out hit, 5f,layerMaskForward)) {  
+			PlayerManager.Instance.playerControllerObjRef.KeepThiefOnTrack();
+		}
+	}
+}
