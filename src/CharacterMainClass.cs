@@ -24,6 +24,7 @@ public class CharacterMainClass : MonoBehaviour
         GetHit,
         FastRun,
         Swing,
+        Ram,
     }
 
     public enum CharacterType

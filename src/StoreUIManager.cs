@@ -324,9 +324,9 @@ public class StoreUIManager : MonoBehaviour
 	{
 		//Health
 		IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["Health"];
-		// The level count is the number of entries under the powerup. For example, entries Level1
-		// to Level5 give a count of 5, so level 5 shows as fully upgraded.
-		maximumLevels = currentPowerupDetails.Count;
+		// The level count is the number of entries under the powerup less Level0. For example,
+		// entries Level0 to Level5 give a count of 5, so level 5 shows as fully upgraded.
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (healthLevel != maximumLevels) {
 			healthBuyText.text = GetCostForPowerup ("Health", healthLevel + 1,maximumLevels).ToString ();
@@ -347,7 +347,7 @@ public class StoreUIManager : MonoBehaviour
 
 		//Ammu
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["AmmoBox"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (ammoBoxLevel != maximumLevels) {
 			ammoBuyText.text = GetCostForPowerup ("AmmoBox", ammoBoxLevel + 1,maximumLevels).ToString ();
@@ -367,7 +367,7 @@ public class StoreUIManager : MonoBehaviour
 
 		//Pistol
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["Pistol"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (pistolLevel != maximumLevels) {
 			damageBuyText.text = GetCostForPowerup ("Pistol", pistolLevel + 1,maximumLevels).ToString ();
@@ -386,7 +386,7 @@ public class StoreUIManager : MonoBehaviour
 
 		//PowerShot
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["PowerShot"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (powerShotLevel != maximumLevels) {
 			powershotDamageBuyText.text = GetCostForPowerup ("PowerShot", powerShotLevel + 1,maximumLevels).ToString ();
@@ -406,7 +406,7 @@ public class StoreUIManager : MonoBehaviour
 
 		//FireBall
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["FireMode"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 		if (fireModeLevel != maximumLevels) {
 			fireballBuyText.text = GetCostForPowerup ("FireMode", fireModeLevel + 1,maximumLevels).ToString ();
 		}
@@ -428,7 +428,7 @@ public class StoreUIManager : MonoBehaviour
 		//RocketLauncher
 
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["RocketLauncher"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (rocketLauncherLevel != maximumLevels) {
 			bazookaBuyText.text = GetCostForPowerup ("RocketLauncher", rocketLauncherLevel + 1,maximumLevels).ToString ();
@@ -449,7 +449,7 @@ public class StoreUIManager : MonoBehaviour
 		//Invisibility
 
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["InvisibleMode"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 		if (invisibleModeLevel != maximumLevels) {
 			invisibilityBuyText.text = GetCostForPowerup ("InvisibleMode", invisibleModeLevel + 1,maximumLevels).ToString ();
 		}
@@ -467,7 +467,7 @@ public class StoreUIManager : MonoBehaviour
 		//MagneticMode
 
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["MagneticMode"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 		if (magneticModeLevel != maximumLevels) {
 			magnetBuyText.text = GetCostForPowerup ("MagneticMode", magneticModeLevel + 1,maximumLevels).ToString ();
@@ -486,7 +486,7 @@ public class StoreUIManager : MonoBehaviour
 		//ReloadTime
 
 		currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["ReloadTime"];
-		maximumLevels = currentPowerupDetails.Count;
+		maximumLevels = currentPowerupDetails.Count - 1;
 
 
 		if (reloadTimeLevel != maximumLevels) {
@@ -610,7 +610,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["Health"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				// At the last level the cost lookup returns 0, so the affordability check always
 				// passes for a maxed upgrade.
 				currentPowerupCost = GetCostForPowerup ("Health", healthLevel + 1,maximumLevels);
@@ -651,7 +651,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["AmmoBox"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("AmmoBox", ammoBoxLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -686,7 +686,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["Pistol"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("Pistol", pistolLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -722,7 +722,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["PowerShot"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("PowerShot", powerShotLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -757,7 +757,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["FireMode"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("FireMode", fireModeLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -793,7 +793,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["RocketLauncher"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("RocketLauncher", rocketLauncherLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -829,7 +829,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["InvisibleMode"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("InvisibleMode", invisibleModeLevel + 1,maximumLevels);
 				if (playerCurrentCoinCount >= currentPowerupCost) {
 					if (invisibleModeLevel <= 5) {
@@ -863,7 +863,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["MagneticMode"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("MagneticMode", magneticModeLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {
@@ -900,7 +900,7 @@ public class StoreUIManager : MonoBehaviour
 			{
 				int currentPowerupCost;
 				IDictionary currentPowerupDetails = (IDictionary)gameManager.powerupDetailsDict ["ReloadTime"];
-				maximumLevels = currentPowerupDetails.Count;
+				maximumLevels = currentPowerupDetails.Count - 1;
 				currentPowerupCost = GetCostForPowerup ("ReloadTime", reloadTimeLevel + 1,maximumLevels);
 
 				if (playerCurrentCoinCount >= currentPowerupCost) {

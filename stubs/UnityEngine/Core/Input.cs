@@ -1,0 +1,107 @@
+// Stand-in for Unity's Input: keys, touches and mouse, fed by Host.PressKey / Swipe / Tap / MouseDrag one frame at a time.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
+	}
+
+	public static class Input
+	{
+		sealed class Gesture { public Vector2 from, to; public float seconds, elapsed; public int frames; public bool mouse; }
+
+		static readonly List<KeyCode> s_QueuedKeys = new List<KeyCode>();
+		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+		static readonly Queue<Gesture> s_Touches = new Queue<Gesture>(), s_Mouse = new Queue<Gesture>();
+		static Touch[] s_Current = new Touch[0];
+		static Vector2 s_LastTouch;
+		static bool s_MouseDown, s_MouseHeld, s_MouseUp;
+
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
+		public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown; } }
+		public static bool anyKey { get { return s_Held.Count > 0 || s_MouseHeld; } }
+
+		public static int touchCount { get { return s_Current.Length; } }
+		public static Touch[] touches { get { return (Touch[])s_Current.Clone(); } }
+		public static Touch GetTouch(int index) { return s_Current[index]; }
+
+		public static Vector3 mousePosition { get; private set; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
+
+		internal static void QueueKey(KeyCode key) { s_QueuedKeys.Add(key); }
+		internal static void QueueTouch(Vector2 from, Vector2 to, float seconds) { s_Touches.Enqueue(new Gesture { from = from, to = to, seconds = seconds }); }
+		internal static void QueueMouse(Vector2 from, Vector2 to) { s_Mouse.Enqueue(new Gesture { from = from, to = to, mouse = true }); }
+
+		/// <summary>Called by Host.Step at the start of each frame.</summary>
+		internal static void BeginFrame()
+		{
+			s_Up.Clear();
+			s_Up.UnionWith(s_Held);
+			s_Down.Clear(); s_Held.Clear();
+			foreach (KeyCode k in s_QueuedKeys) { s_Down.Add(k); s_Held.Add(k); s_Up.Remove(k); }
+			s_QueuedKeys.Clear();
+
+			s_Current = new Touch[0];
+			if (s_Touches.Count > 0)
+			{
+				Gesture g = s_Touches.Peek();
+				Touch t = new Touch { fingerId = 0, tapCount = 1, deltaTime = Time.unscaledDeltaTime };
+				if (g.frames == 0) { t.phase = TouchPhase.Began; t.position = g.from; t.deltaTime = 0; }
+				else
+				{
+					g.elapsed += Time.unscaledDeltaTime;
+					bool end = g.elapsed >= g.seconds - 1e-5f || g.seconds <= 0;
+					t.position = end ? g.to : Vector2.Lerp(g.from, g.to, g.elapsed / g.seconds);
+					t.phase = end ? TouchPhase.Ended : t.position == s_LastTouch ? TouchPhase.Stationary : TouchPhase.Moved;
+					if (end) s_Touches.Dequeue();
+				}
+				t.deltaPosition = g.frames == 0 ? Vector2.zero : t.position - s_LastTouch;
+				s_LastTouch = t.position;
+				g.frames++;
+				s_Current = new[] { t };
+			}
+
+			s_MouseDown = s_MouseUp = false;
+			if (s_Mouse.Count > 0)
+			{
+				Gesture g = s_Mouse.Peek();
+				if (g.frames == 0) { s_MouseDown = s_MouseHeld = true; mousePosition = g.from; }
+				else if (g.frames == 1) mousePosition = g.to;
+				else { s_MouseUp = true; s_MouseHeld = false; s_Mouse.Dequeue(); }
+				g.frames++;
+			}
+		}
+		internal static void Reset()
+		{
+			s_QueuedKeys.Clear(); s_Down.Clear(); s_Held.Clear(); s_Up.Clear();
+			s_Touches.Clear(); s_Mouse.Clear();
+			s_Current = new Touch[0];
+			s_MouseDown = s_MouseHeld = s_MouseUp = false;
+			mousePosition = Vector3.zero;
+		}
+	}
+}

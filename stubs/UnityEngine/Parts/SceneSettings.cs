@@ -1,0 +1,78 @@
+// Stand-in for Unity's Light, Camera, RenderSettings, QualitySettings, Screen, ParticleSystem and GUIText: state only, nothing is rendered.
+namespace UnityEngine
+{
+	public class Light : Behaviour
+	{
+		public float intensity = 1f;
+		public float range = 10f;
+		public Color color = Color.white;
+	}
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+
+		/// The first enabled Camera on an active object tagged "MainCamera", or null.
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in FindObjectsOfType<Camera>())
+					if (c.enabled && c.CompareTag("MainCamera")) return c;
+				return null;
+			}
+		}
+	}
+
+	public static class RenderSettings
+	{
+		public static bool fog;
+		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+		public static float fogDensity = 0.01f;
+		public static float fogStartDistance = 0f;
+		public static float fogEndDistance = 300f;
+	}
+
+	public static class QualitySettings
+	{
+		public static float shadowDistance = 150f;
+	}
+
+	public static class Screen
+	{
+		public static int width = 1024;
+		public static int height = 768;
+	}
+
+	public class ParticleSystem : Component
+	{
+		bool playing;
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+	}
+
+	/// Puts the settings above (and Graphics' record) back to their defaults; for Host.Reset.
+	internal static class PartsSettings
+	{
+		internal static void Reset()
+		{
+			RenderSettings.fog = false;
+			RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+			RenderSettings.fogDensity = 0.01f;
+			RenderSettings.fogStartDistance = 0f;
+			RenderSettings.fogEndDistance = 300f;
+			QualitySettings.shadowDistance = 150f;
+			Screen.width = 1024;
+			Screen.height = 768;
+			Graphics.blitCount = 0;
+			Graphics.lastBlitMaterial = null;
+		}
+	}
+}
