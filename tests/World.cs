@@ -6,7 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// Each test starts a fresh engine world on a fresh prefs folder, with a fresh Singleton and the
-/// connection check sent to a closed local port (offline) unless the test starts a server.
+/// connection check sent to a closed local port (offline) unless the test starts a server, and
+/// signed out.
 /// </summary>
 public abstract class World : IDisposable
 {
@@ -19,6 +20,8 @@ public abstract class World : IDisposable
 		Host.PersistentDataPath = prefsFolder;
 		Host.Reset ();
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:9/");
+		Facebook.Unity.FB.LogOut ();
+		Facebook.Unity.FB.Feeds.Clear ();
 	}
 
 	/// <summary>Starts the game's server stand-in and points the game and the proxy setting at it.</summary>
