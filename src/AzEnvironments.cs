@@ -65,13 +65,12 @@ public class AzEnvironments : MonoBehaviour
 
 	/// <summary>
 	/// Retries with i-- until a free point is found, so monkeyPoints must have at least as many
-	/// entries as monkeys or the loop never ends. x ranges over monkeys.Length, so points past that
-	/// count are never picked.
+	/// entries as monkeys or the loop never ends.
 	/// </summary>
 	void placeMonkeys ()
 	{
 		for (int i = 0; i<monkeys.Length; i++) {
-			int x = Random.Range (0, monkeys.Length);
+			int x = Random.Range (0, monkeyPoints.Length);
 			if (!monkeyPoints [x].gameObject.activeSelf) {
 				// The monkey is disabled before renaming so its OnEnable runs again and reads the
 				// new name.
