@@ -61,7 +61,7 @@ public class CharacterSelection : MonoBehaviour
 		// The stored selection is a string and must parse as an integer, otherwise int.Parse
 		// throws.
 		gameManager.selectedCharacterNum = int.Parse((string)gameManager.playerDetailsDict["CharacterSelectedMesh"]);
-		CharacterSelecting(gameManager.selectedCharacterNum);
+		CharacterSelecting(gameManager.selectedCharacterNum + 1);
 	}
 
 	
@@ -160,6 +160,7 @@ public class CharacterSelection : MonoBehaviour
 			characterCostValue=GetCharacterCost("Character3","Cost");
 			
 			characterLockStatusValue=GetCharacterLockValue("Character3","IsLocked");
+			playerName.text=characterNameValue.ToString();
 			if(characterLockStatusValue=="False")
 			{
 				BuyNLockButtonDisable();
@@ -189,6 +190,7 @@ public class CharacterSelection : MonoBehaviour
 			characterCostValue=GetCharacterCost("Character4","Cost");
 			
 			characterLockStatusValue=GetCharacterLockValue("Character4","IsLocked");
+			playerName.text=characterNameValue.ToString();
 			
 			if(characterLockStatusValue=="False")
 			{
@@ -217,6 +219,7 @@ public class CharacterSelection : MonoBehaviour
 			characterCostValue=GetCharacterCost("Character5","Cost");
 			
 			characterLockStatusValue=GetCharacterLockValue("Character5","IsLocked");
+			playerName.text=characterNameValue.ToString();
 			if(characterLockStatusValue=="False")
 			{
 				gameManager.selectedCharacterNum = 4;
