@@ -240,6 +240,8 @@ public class PowerPlacer : MonoBehaviour
 			int randomPowerup = Random.Range(0, 100);
 			randomPowerup = PowerUpManager.Instance.MapRangeAndGetPowerupID(randomPowerup);
 			GameObject powerUp = ChoosePowerUpForRandomRange(randomPowerup);
+			// Taken from the pool at once, so a later pick of the same kind gets another object.
+			if(powerUp) powerUp.SetActive(true);
 			selectedPowers.Add(powerUp);
 		}
 
