@@ -51,17 +51,24 @@ public static class LevelScene
 	public const float LaneWidth = 3.8f;
 
 	/// <summary>Loads the level as the loading screen does (through the main menu when none was
-	/// loaded, testFromWhichScreen set to fromScreen, time scale 1) and steps `seconds`.</summary>
-	public static Level Load (string level, float seconds = 1f, int fromScreen = 1)
+	/// loaded, testFromWhichScreen set to fromScreen, time scale 1) and steps `seconds`. setUp, if
+	/// given, runs on the built level before its first frame (scene values a test changes).</summary>
+	public static Level Load (string level, float seconds = 1f, int fromScreen = 1, Action<Level> setUp = null)
 	{
 		if (MainMenuUIManager.Instance == null) {
 			Host.RegisterScene ("MainMenu", () => MainMenuScene.Build ());
 			Host.LoadScene ("MainMenu");
 		}
 		MainMenuUIManager.Instance.testFromWhichScreen = fromScreen;
+		if (SoundManeger.Instance != null)
+			KeepSoundManagers (SoundManeger.Instance);
 		Time.timeScale = 1;
 		Level built = null;
-		Host.RegisterScene (level, () => built = Build (level));
+		Host.RegisterScene (level, () => {
+			built = Build (level);
+			if (setUp != null)
+				setUp (built);
+		});
 		Host.LoadScene (level);
 		Host.Run (seconds);
 		return built;
@@ -79,9 +86,7 @@ public static class LevelScene
 				go.AddComponent<AudioSource> ();
 				SoundManeger sound = go.GetComponent<SoundManeger> ();
 				sound.selectMusicAudioSource = go.AddComponent<AudioSource> ();
-				sound.bulletSoundManager = MainMenuScene.Add<BulletSoundManager> ("BulletSoundManager");
-				sound.playerSoundManager = MainMenuScene.Add<PlayerSoundManager> ("PlayerSoundManager");
-				sound.thiefSoundManager = MainMenuScene.Add<ThiefSoundManager> ("ThiefSoundManager");
+				KeepSoundManagers (sound);
 			});
 
 		l.ground = New ("Ground").AddComponent<BoxCollider> ();
@@ -274,6 +279,33 @@ public static class LevelScene
 		if (levelNumber == 3)
 			l.rain = Add<RainEffect> ("RainEffect");
 		return l;
+	}
+
+	/// <summary>
+	/// The sound managers as the kept SoundManeger holds them: its children (so they stay across
+	/// scene loads), each playing on its own AudioSource. Mends those MainMenuScene made as separate
+	/// objects without one.
+	/// </summary>
+	public static void KeepSoundManagers (SoundManeger sound)
+	{
+		sound.bulletSoundManager = Keep (sound, sound.bulletSoundManager, "BulletSoundManager");
+		sound.playerSoundManager = Keep (sound, sound.playerSoundManager, "PlayerSoundManager");
+		sound.thiefSoundManager = Keep (sound, sound.thiefSoundManager, "ThiefSoundManager");
+		BulletSoundManager bullet = sound.bulletSoundManager;
+		if (bullet.childAudioSource == null || bullet.childAudioSource.transform.parent != bullet.transform) {
+			bullet.childAudioSource = new GameObject ("ChildAudioSource").AddComponent<AudioSource> ();
+			bullet.childAudioSource.transform.SetParent (bullet.transform, false);
+		}
+	}
+
+	static T Keep<T> (SoundManeger sound, T manager, string name) where T : Component
+	{
+		if (manager == null)
+			manager = MainMenuScene.Add<T> (name);
+		manager.transform.SetParent (sound.transform, false);
+		if (manager.GetComponent<AudioSource> () == null)
+			manager.gameObject.AddComponent<AudioSource> ();
+		return manager;
 	}
 
 	/// <summary>A path container whose children are the waypoints, in order.</summary>
