@@ -219,6 +219,7 @@ public class PlayerControllerMove : CharacterMainClass
 	public override void OnStartRun()
 	{
 		base.OnStartRun();
+		thiefRunAway = true;
 	}
 
 	private IEnumerator footStep()

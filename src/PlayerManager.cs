@@ -137,7 +137,7 @@ public class PlayerManager : MonoBehaviour
             currentThiefNumber = int.Parse(gameManager.savedGameDetail["CurrentThiefNumber"].ToString());
             // int.Parse only accepts whole-number text, so the saved GameSpeed must hold a whole
             // number.
-            starterSpeed = int.Parse(gameManager.savedGameDetail["GameSpeed"].ToString());
+            speed = starterSpeed = int.Parse(gameManager.savedGameDetail["GameSpeed"].ToString());
             gameManager.shouldRestoreGame = false;
         }
         // Runs after the restore. selectedCharacterNum must be a valid index into the mesh and
