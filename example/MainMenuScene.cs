@@ -11,14 +11,7 @@ public static class MainMenuScene
 	{
 		Add<DatabaseManager> ("DatabaseManager");
 		Add<OnlineManager> ("OnlineManager");
-		Add<SoundManeger> ("SoundManeger", go => {
-			go.AddComponent<AudioSource> ();
-			SoundManeger sound = go.GetComponent<SoundManeger> ();
-			sound.selectMusicAudioSource = go.AddComponent<AudioSource> ();
-			sound.bulletSoundManager = Add<BulletSoundManager> ("BulletSoundManager");
-			sound.playerSoundManager = Add<PlayerSoundManager> ("PlayerSoundManager");
-			sound.thiefSoundManager = Add<ThiefSoundManager> ("ThiefSoundManager");
-		});
+		AddSoundManeger ();
 
 		StoreUIManager store = Add<StoreUIManager> ("StoreScreen", go => {
 			go.AddComponent<AppPurchase> ();
@@ -34,11 +27,27 @@ public static class MainMenuScene
 		return menu;
 	}
 
+	/// <summary>The kept music player; the sound managers are its children, each with its own source.</summary>
+	public static SoundManeger AddSoundManeger ()
+	{
+		return Add<SoundManeger> ("SoundManeger", go => {
+			go.AddComponent<AudioSource> ();
+			SoundManeger sound = go.GetComponent<SoundManeger> ();
+			sound.selectMusicAudioSource = go.AddComponent<AudioSource> ();
+			System.Action<GameObject> withSource = manager => manager.AddComponent<AudioSource> ();
+			sound.bulletSoundManager = Add<BulletSoundManager> ("BulletSoundManager", withSource, true, go.transform);
+			sound.playerSoundManager = Add<PlayerSoundManager> ("PlayerSoundManager", withSource, true, go.transform);
+			sound.thiefSoundManager = Add<ThiefSoundManager> ("ThiefSoundManager", withSource, true, go.transform);
+			sound.bulletSoundManager.childAudioSource.transform.SetParent (sound.bulletSoundManager.transform, false);
+		});
+	}
+
 	/// <summary>A scene object: created inactive, wired, then turned on as the scene loads it.</summary>
-	public static T Add<T> (string name, System.Action<GameObject> setUp = null, bool active = true) where T : Component
+	public static T Add<T> (string name, System.Action<GameObject> setUp = null, bool active = true, Transform parent = null) where T : Component
 	{
 		GameObject go = new GameObject (name);
 		go.SetActive (false);
+		go.transform.SetParent (parent, false);
 		T component = Wiring.Fill (go.AddComponent<T> ());
 		if (setUp != null)
 			setUp (go);

@@ -60,8 +60,6 @@ public static class LevelScene
 			Host.LoadScene ("MainMenu");
 		}
 		MainMenuUIManager.Instance.testFromWhichScreen = fromScreen;
-		if (SoundManeger.Instance != null)
-			KeepSoundManagers (SoundManeger.Instance);
 		Time.timeScale = 1;
 		Level built = null;
 		Host.RegisterScene (level, () => {
@@ -82,12 +80,7 @@ public static class LevelScene
 		if (OnlineManager.Instance == null)
 			MainMenuScene.Add<OnlineManager> ("OnlineManager");
 		if (SoundManeger.Instance == null)
-			MainMenuScene.Add<SoundManeger> ("SoundManeger", go => {
-				go.AddComponent<AudioSource> ();
-				SoundManeger sound = go.GetComponent<SoundManeger> ();
-				sound.selectMusicAudioSource = go.AddComponent<AudioSource> ();
-				KeepSoundManagers (sound);
-			});
+			MainMenuScene.AddSoundManeger ();
 
 		l.ground = New ("Ground").AddComponent<BoxCollider> ();
 		l.ground.center = new Vector3 (0, -0.5f, 0);
@@ -279,33 +272,6 @@ public static class LevelScene
 		if (levelNumber == 3)
 			l.rain = Add<RainEffect> ("RainEffect");
 		return l;
-	}
-
-	/// <summary>
-	/// The sound managers as the kept SoundManeger holds them: its children (so they stay across
-	/// scene loads), each playing on its own AudioSource. Mends those MainMenuScene made as separate
-	/// objects without one.
-	/// </summary>
-	public static void KeepSoundManagers (SoundManeger sound)
-	{
-		sound.bulletSoundManager = Keep (sound, sound.bulletSoundManager, "BulletSoundManager");
-		sound.playerSoundManager = Keep (sound, sound.playerSoundManager, "PlayerSoundManager");
-		sound.thiefSoundManager = Keep (sound, sound.thiefSoundManager, "ThiefSoundManager");
-		BulletSoundManager bullet = sound.bulletSoundManager;
-		if (bullet.childAudioSource == null || bullet.childAudioSource.transform.parent != bullet.transform) {
-			bullet.childAudioSource = new GameObject ("ChildAudioSource").AddComponent<AudioSource> ();
-			bullet.childAudioSource.transform.SetParent (bullet.transform, false);
-		}
-	}
-
-	static T Keep<T> (SoundManeger sound, T manager, string name) where T : Component
-	{
-		if (manager == null)
-			manager = MainMenuScene.Add<T> (name);
-		manager.transform.SetParent (sound.transform, false);
-		if (manager.GetComponent<AudioSource> () == null)
-			manager.gameObject.AddComponent<AudioSource> ();
-		return manager;
 	}
 
 	/// <summary>A path container whose children are the waypoints, in order.</summary>

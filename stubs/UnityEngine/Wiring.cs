@@ -27,6 +27,10 @@ namespace UnityEngine
 
 		static object Blank (Type type, string name)
 		{
+			if (type.IsArray)
+				return Array.CreateInstance (type.GetElementType (), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof(System.Collections.Generic.List<>))
+				return Activator.CreateInstance (type);
 			if (type.Assembly != typeof(Object).Assembly)
 				return null;
 			if (type == typeof(GameObject)) {
