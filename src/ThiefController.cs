@@ -74,6 +74,7 @@ public class ThiefController : CharacterMainClass
 		shouldCheckForObstacle = true;
 		isThiefDead = false;
 		shouldStartRun = false;
+		coinCounter = 0;
 		currentLaneNumber = 2;
 		laneToCheck = currentLaneNumber;
 		// Paired with the unsubscribe in OnDisable so a pooled, re-enabled object never ends up
@@ -231,7 +232,7 @@ public class ThiefController : CharacterMainClass
 								for (int i = 0; i < _obstacleType.obstacleCollidersType.Count; i++) {
 									if (hitInfo.collider.gameObject.name == _obstacleType.obstacleCollidersType [i].obstacleColliders.name) {
 										ObstacleManager.DodgeType[] _dodgeType = _obstacleType.obstacleCollidersType [i].obstacleDodgeType;
-										detectedObstaclesList.Add (_obstacleType.gameObject);
+										detectedObstaclesList.Add (hitInfo.collider.gameObject);
 										// A lane whose collider type begins with kNone counts as
 										// blocked, so it never goes into availableLanesList.
 										if (_dodgeType [0] != ObstacleManager.DodgeType.kNone) {
