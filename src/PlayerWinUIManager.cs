@@ -64,7 +64,7 @@ public class PlayerWinUIManager :  MonoBehaviour {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
 			}
 		}
-		else if(MainMenuUIManager.Instance.fromGCLevel == 3) {
+		else if(MainMenuUIManager.Instance.fromAZLevel == 3) {
 			highScoreDetails.SetActive(true);
 			yourBestText.text = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];
 			string temp = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];

@@ -537,7 +537,9 @@ public class ThiefController : CharacterMainClass
 				counter++;
 				if (counter >= 5) {
 					GameplayUIManager.Instance.playerWinScreen.GetComponent<PlayerWinUIManager> ().message.SetActive (true);
-					yield return new WaitForSeconds (1f);
+					float pauseEndTime = Time.realtimeSinceStartup + 1f;
+					while (Time.realtimeSinceStartup < pauseEndTime) { yield return 0; }
+					Time.timeScale = 1;
 					Application.LoadLevel ("MainMenu");
 				}
 				StartCoroutine ("NetCheckAndSave");
