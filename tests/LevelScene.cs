@@ -119,7 +119,7 @@ public static class LevelScene
 		r.LeftRope = l.ropes [0].gameObject;
 		r.MiddelRope = l.ropes [1].gameObject;
 		r.RightRope = l.ropes [2].gameObject;
-		Fill (r);
+		Wiring.Fill (r);
 
 		GameObject thiefGo = New ("Thief");
 		l.thief = Character<ThiefController> (thiefGo, CharacterMainClass.CharacterType.Thief);
@@ -136,7 +136,7 @@ public static class LevelScene
 			t.obstacleDetectionRaycastTransform [i] = Child (thiefGo, "ObstacleRay" + i, new Vector3 (rayX [i], 1, 1.6f));
 		t.layerMask = 1 << MoveCarLayer;
 		t.groundlayerMask = 1;
-		Fill (t);
+		Wiring.Fill (t);
 
 		// the camera
 		GameObject camGo = New ("Main Camera");
@@ -144,7 +144,7 @@ public static class LevelScene
 		l.camera = camGo.AddComponent<Camera> ();
 		l.follow = camGo.AddComponent<SmoothFollow> ();
 		l.follow.target = runnerGo.transform;
-		Fill (camGo.AddComponent<MotionBlur> ());
+		Wiring.Fill (camGo.AddComponent<MotionBlur> ());
 		camGo.AddComponent<AudioListener> ();
 		camGo.SetActive (true);
 		l.cameraController = MainMenuScene.Add<CameraController> ("CameraPivot", go => {
@@ -305,7 +305,7 @@ public static class LevelScene
 	static T Add<T> (string name, Action<GameObject> setUp = null, bool active = true) where T : Component
 	{
 		return MainMenuScene.Add<T> (name, go => {
-			Fill (go.GetComponent<T> ());
+			Wiring.Fill (go.GetComponent<T> ());
 			if (setUp != null)
 				setUp (go);
 		}, active);
@@ -363,24 +363,5 @@ public static class LevelScene
 		p.rayPoint.SetParent (go.transform, false);
 		p.layerMask = 1 << MoveCarLayer;
 		return go;
-	}
-
-	/// <summary>
-	/// What the scene file hands in: engine-typed fields get blank objects (Wiring.Fill), and
-	/// lists and arrays that are still null are empty, as Unity's serializer leaves them.
-	/// </summary>
-	public static T Fill<T> (T component) where T : Component
-	{
-		Wiring.Fill (component);
-		for (Type type = component.GetType (); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-			foreach (FieldInfo f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if ((!f.IsPublic && f.GetCustomAttribute<SerializeField> () == null) || f.GetValue (component) != null)
-					continue;
-				if (f.FieldType.IsArray)
-					f.SetValue (component, Array.CreateInstance (f.FieldType.GetElementType (), 0));
-				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition () == typeof(System.Collections.Generic.List<>))
-					f.SetValue (component, Activator.CreateInstance (f.FieldType));
-			}
-		return component;
 	}
 }
