@@ -229,8 +229,7 @@ void Start ()
     public void Pause (bool isPause)
     {
         pause = isPause;
-        // Audio pauses whatever isPause is. Only Resume or Reset unpause it.
-        AudioListener.pause = true;
+        AudioListener.pause = isPause;
     }
     public void Resume ()
     {

@@ -137,6 +137,7 @@ public class LoseTests : World
 		Host.Step ();
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
 		Assert.Equal (1f, Time.timeScale);
+		Assert.False (AudioListener.pause);
 		Assert.Empty (Host.Errors);
 		FB.LogOut ();
 	}
