@@ -13,12 +13,11 @@ namespace Facebook.Unity
 		string Error { get; }
 		bool Cancelled { get; }
 		IDictionary<string, object> ResultDictionary { get; }
-		string RawResult { get; }
 	}
 
-	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+	public interface ILoginResult : IResult { }
 	public interface IGraphResult : IResult { }
-	public interface IShareResult : IResult { string PostId { get; } }
+	public interface IShareResult : IResult { }
 
 	/// <summary>The answer handed to every callback, at once.</summary>
 	public class FBResult : ILoginResult, IGraphResult, IShareResult
@@ -85,11 +84,6 @@ namespace Facebook.Unity
 		}
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-		{
-			LogIn(permissions, callback);
-		}
-
-		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
 			LogIn(permissions, callback);
 		}

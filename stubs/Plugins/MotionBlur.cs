@@ -5,7 +5,6 @@ public class MotionBlur : ImageEffectBase
 {
 	/// How much of the previous frames stays (0 to 0.92).
 	public float blurAmount = 0.8f;
-	public bool extraBlur = false;
 
 	void OnRenderImage(RenderTexture source, RenderTexture destination)
 	{

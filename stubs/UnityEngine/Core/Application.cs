@@ -23,8 +23,6 @@ namespace UnityEngine
 		internal bool m_Done;
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Progress; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	public static class Application
@@ -33,17 +31,11 @@ namespace UnityEngine
 		internal static int s_LoadedLevel = -1;
 
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
-		public static int loadedLevel { get { return s_LoadedLevel; } }
 		/// <summary>Switches scene at the end of this frame (objects not kept by DontDestroyOnLoad are destroyed, the registered builder runs).</summary>
 		public static void LoadLevel(string name)
 		{
 			if (string.IsNullOrEmpty(name)) { Host.Log("Scene '" + name + "' couldn't be loaded: no name."); return; }
 			Host.RequestScene(name, null);
-		}
-		public static void LoadLevel(int index)
-		{
-			string n = Host.SceneName(index);
-			if (n == null) Host.Log("Scene #" + index + " couldn't be loaded: not registered."); else Host.RequestScene(n, null);
 		}
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -52,24 +44,13 @@ namespace UnityEngine
 			Host.RequestScene(name, op);
 			return op;
 		}
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			string n = Host.SceneName(index);
-			if (n == null) { Host.Log("Scene #" + index + " couldn't be loaded: not registered."); return null; }
-			return LoadLevelAsync(n);
-		}
 
 		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static RuntimePlatform platform { get { return Host.Platform; } }
 		public static SystemLanguage systemLanguage { get { return Host.Language; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return Host.Platform == RuntimePlatform.Android || Host.Platform == RuntimePlatform.IPhonePlayer; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		/// <summary>Recorded in Host.OpenedUrls; nothing is opened.</summary>
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
-		public static void Quit() { Host.QuitRequested = true; }
 	}
 }
 
@@ -78,16 +59,5 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-	}
-
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
-
-	public static class SceneManager
-	{
-		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
-		public static void LoadScene(string name) { Application.LoadLevel(name); }
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
-		public static AsyncOperation LoadSceneAsync(string name) { return Application.LoadLevelAsync(name); }
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -43,15 +42,12 @@ namespace UnityEngine
 				return !IsAsset;
 			}
 		}
-		/// <summary>Unity 4 name: reads activeInHierarchy, sets activeSelf.</summary>
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (m_Destroyed || m_ActiveSelf == value) return;
 			m_ActiveSelf = value;
 			Host.RefreshActive(this);
 		}
-		public void SetActiveRecursively(bool value) { foreach (Transform t in m_Transform.Walk()) t.gameObject.SetActive(value); }
 		public bool CompareTag(string t) { return tag == t; }
 
 		// ---- components ----
@@ -65,33 +61,13 @@ namespace UnityEngine
 			if (m_Live) c.SyncState();
 			return c;
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T GetComponent<T>() { foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) return t; return default(T); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) { return m_Components.FindAll(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() { List<T> r = new List<T>(); foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) r.Add(t); return r.ToArray(); }
-
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			foreach (Transform t in m_Transform.Walk())
 				if (includeInactive || t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
-		}
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			foreach (Transform t in m_Transform.Walk())
-				if (includeInactive || t.gameObject.activeInHierarchy) { Component c = t.gameObject.GetComponent(type); if (c != null) return c; }
-			return null;
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -101,25 +77,9 @@ namespace UnityEngine
 				if (includeInactive || t.gameObject.activeInHierarchy) r.AddRange(t.gameObject.GetComponents<T>());
 			return r.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> r = new List<Component>();
-			foreach (Transform t in m_Transform.Walk())
-				if (includeInactive || t.gameObject.activeInHierarchy) r.AddRange(t.gameObject.GetComponents(type));
-			return r.ToArray();
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
 
 		// Unity 4 shortcuts
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		// ---- messages ----
 		/// <summary>Calls the method (public or private) named methodName on every MonoBehaviour of this object.</summary>
@@ -134,16 +94,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.ReceiveMessage(methodName, value)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Host.Log("SendMessage " + methodName + " has no receiver! (" + name + ")");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (Transform t in m_Transform.Walk()) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// ---- static finding (active objects only) ----
@@ -163,18 +113,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in Host.LiveObjects()) if (go.name == name) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Host.LiveObjects()) if (go.tag == tag) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject go in Host.LiveObjects()) if (go.tag == tag) r.Add(go);
-			return r.ToArray();
 		}
 	}
 }

@@ -108,9 +108,6 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.QueueKey(key); }
 		public static void Swipe(Vector2 from, Vector2 to, float seconds = 0.1f) { Input.QueueTouch(from, to, seconds); }
-		public static void Tap(Vector2 at) { Input.QueueTouch(at, at, 0f); }
-		public static void MouseDrag(Vector2 from, Vector2 to) { Input.QueueMouse(from, to); }
-		public static void SendMessageTo(GameObject go, string method, object arg = null) { go.SendMessage(method, arg, SendMessageOptions.RequireReceiver); }
 
 		/// <summary>A prefab asset: never active, gets no Awake/Update, is not found by Find; Instantiate copies of it are normal objects. Children parented under it become part of it.</summary>
 		public static GameObject NewPrefab(string name)
@@ -120,8 +117,6 @@ namespace UnityEngine
 			Register(go);
 			return go;
 		}
-		/// <summary>Every object that exists now (not destroyed), prefabs included, in creation order.</summary>
-		public static List<GameObject> AllObjects() { return s_Objects.FindAll(g => !g.m_Destroyed); }
 
 		// ---- registry and activity ----
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
@@ -201,7 +196,6 @@ namespace UnityEngine
 
 		// ---- scenes ----
 		internal static int SceneIndex(string name) { return s_SceneOrder.IndexOf(name); }
-		internal static string SceneName(int index) { return index >= 0 && index < s_SceneOrder.Count ? s_SceneOrder[index] : null; }
 		internal static void RequestScene(string name, AsyncOperation op) { s_PendingScene = name; s_PendingOp = op; }
 		static void SwitchScene(string name)
 		{
@@ -285,10 +279,6 @@ namespace UnityEngine
 		{
 			foreach (InvokeEntry e in s_Invokes) if (e.mb == (object)mb && (name == null || e.name == name)) e.cancelled = true;
 			s_Invokes.RemoveAll(e => e.cancelled);
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_Invokes.Exists(e => !e.cancelled && e.mb == (object)mb && (name == null || e.name == name));
 		}
 		static void RunInvokes()
 		{

@@ -27,7 +27,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		sealed class Gesture { public Vector2 from, to; public float seconds, elapsed; public int frames; public bool mouse; }
+		sealed class Gesture { public Vector2 from, to; public float seconds, elapsed; public int frames; }
 
 		static readonly List<KeyCode> s_QueuedKeys = new List<KeyCode>();
 		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
@@ -35,26 +35,17 @@ namespace UnityEngine
 		static Touch[] s_Current = new Touch[0];
 		static Vector2 s_LastTouch;
 		static bool s_MouseDown, s_MouseHeld, s_MouseUp;
-
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-		public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown; } }
-		public static bool anyKey { get { return s_Held.Count > 0 || s_MouseHeld; } }
 
 		public static int touchCount { get { return s_Current.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_Current.Clone(); } }
 		public static Touch GetTouch(int index) { return s_Current[index]; }
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
 		internal static void QueueKey(KeyCode key) { s_QueuedKeys.Add(key); }
 		internal static void QueueTouch(Vector2 from, Vector2 to, float seconds) { s_Touches.Enqueue(new Gesture { from = from, to = to, seconds = seconds }); }
-		internal static void QueueMouse(Vector2 from, Vector2 to) { s_Mouse.Enqueue(new Gesture { from = from, to = to, mouse = true }); }
 
 		/// <summary>Called by Host.Step at the start of each frame.</summary>
 		internal static void BeginFrame()

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A running coroutine; yield it to wait until it finishes.</summary>
 	public sealed class Coroutine : YieldInstruction
@@ -54,7 +53,6 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		/// <summary>Starts the IEnumerator method (any visibility) named methodName, with an optional argument; StopCoroutine(methodName) stops it.</summary>
 		public Coroutine StartCoroutine(string methodName, object value)
@@ -65,17 +63,12 @@ namespace UnityEngine
 			return r is IEnumerator e ? Host.StartCoroutine(this, e, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine(IEnumerator routine) { if (routine != null) Host.StopCoroutines(this, null, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
 		public void StopAllCoroutines() { Host.StopCoroutines(this, null, null); }
 
 		// ---- invoke (scaled time) ----
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Host.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Host.Log(message == null ? "Null" : message.ToString()); }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		int m_Mask;
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask m) { return m.m_Mask; }
 		public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
 	}
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 		public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
 	}
 
@@ -36,12 +34,8 @@ namespace UnityEngine
 	public struct Bounds
 	{
 		public Vector3 center, extents;
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
-		public bool Intersects(Bounds o) { Vector3 a = min, b = max, c = o.min, d = o.max; return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z; }
 	}
 
 	/// <summary>Base of the colliders. Shapes are treated as world-space boxes (see bounds).</summary>
@@ -112,16 +106,12 @@ namespace UnityEngine
 		public Vector3 point { get; }
 		public Vector3 normal { get; }
 		public Vector3 moveDirection { get; }
-		public float moveLength { get { return moveDirection.magnitude; } }
 	}
 
 	public class Collision
 	{
-		public Collision(Collider collider) { this.collider = collider; }
 		public Collider collider { get; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Vector3 relativeVelocity { get; set; }
 	}
 
 	/// <summary>Moves by Move(); afterwards it stands on the highest collider top beneath its feet (within stepOffset of where the feet were) or on y = 0 when there is none.</summary>
@@ -131,9 +121,6 @@ namespace UnityEngine
 		public float radius { get; set; } = 0.5f;
 		public Vector3 center { get; set; } = Vector3.zero;
 		public float stepOffset { get; set; } = 0.3f;
-		public float slopeLimit { get; set; } = 45f;
-		public float skinWidth { get; set; } = 0.08f;
-		public bool detectCollisions { get; set; } = true;
 		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }
 		public CollisionFlags collisionFlags { get; private set; }
@@ -165,18 +152,11 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0 ? (t.position - start) / Time.deltaTime : Vector3.zero;
 			return collisionFlags;
 		}
-		public bool SimpleMove(Vector3 speed)
-		{
-			Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime + Vector3.down * 0.01f);
-			return isGrounded;
-		}
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
 		public static bool queriesHitTriggers { get; set; } = true;
 		static readonly HashSet<(Collider, Collider)> s_Ignored = new HashSet<(Collider, Collider)>();
 
@@ -190,17 +170,8 @@ namespace UnityEngine
 		}
 		public static bool GetIgnoreCollision(Collider a, Collider b) { return s_Ignored.Contains((a, b)); }
 		internal static void Reset() { s_Ignored.Clear(); queriesHitTriggers = true; }
-
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(origin, direction, maxDistance, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Cast(origin, direction, maxDistance, layerMask, out _); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Cast(origin, direction, maxDistance, DefaultRaycastLayers, out hitInfo); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(origin, direction, maxDistance, layerMask, out hitInfo); }
-		public static bool Raycast(Ray ray) { return Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Ray ray, float maxDistance) { return Cast(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, maxDistance, layerMask, out _); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Cast(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers, out hitInfo); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, maxDistance, layerMask, out hitInfo); }
 

@@ -8,8 +8,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		byte[] m_Bytes;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+		public TextAsset() { m_Bytes = new byte[0]; }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 		public byte[] bytes { get { return m_Bytes; } }
@@ -19,9 +18,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly string[] s_Extensions = { ".json", ".txt", ".bytes", ".xml", ".csv" };
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		/// <summary>A TextAsset for Resources/&lt;path&gt;.json (or .txt …) in AppContext.BaseDirectory; null when absent or another type is asked for.</summary>
 		public static Object Load(string path, Type type)
 		{

@@ -34,17 +34,14 @@ namespace UnityEngine
 
 		public string url { get; }
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		/// <summary>Null on success; the reason on failure (no connection, timeout, non-2xx status).</summary>
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(m_Bytes); return t; } }
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -75,9 +72,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e is System.Threading.Tasks.TaskCanceledException ? "Request timeout" : e.InnerException?.Message ?? e.Message; }
 			isDone = true;
 		}
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 		public void Dispose() { }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float length;
 		public AudioClip() { }
 		public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; }
-		public static AudioClip Create(string name, float length = 1f) { return new AudioClip(name, length); }
 	}
 
 	public class AudioSource : Behaviour
@@ -16,8 +15,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute;
 		public bool loop;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public float time;
 		bool _playing, _paused;
 		/// Every clip started on this source, in order: Play() adds `clip`, PlayOneShot adds its argument.
@@ -44,7 +41,6 @@ namespace UnityEngine
 		}
 		public void Stop() { _playing = false; _paused = false; time = 0f; }
 		public void Pause() { if (_playing) _paused = true; }
-		public void UnPause() { _paused = false; }
 	}
 
 	public class AudioListener : Behaviour

@@ -4,13 +4,10 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public float range = 10f;
-		public Color color = Color.white;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
 		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 
 		/// The first enabled Camera on an active object tagged "MainCamera", or null.
@@ -47,10 +44,6 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
 	}
 
 	public class GUIText : Behaviour

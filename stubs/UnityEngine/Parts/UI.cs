@@ -24,7 +24,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 		public int resizeTextMaxSize = 40;
 	}
 
@@ -51,9 +50,7 @@ namespace UnityEngine.UI
 	{
 		float _min, _max = 1f, _value;
 		bool _whole;
-		public float minValue { get { return _min; } set { _min = value; this.value = _value; } }
 		public float maxValue { get { return _max; } set { _max = value; this.value = _value; } }
-		public bool wholeNumbers { get { return _whole; } set { _whole = value; this.value = _value; } }
 		public float value
 		{
 			get { return _value; }
@@ -67,15 +64,13 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		float _size = 0.2f, _value;
+		float _size = 0.2f;
 		public float size { get { return _size; } set { _size = Clamp(value, 0f, 1f); } }
-		public float value { get { return _value; } set { _value = Clamp(value, 0f, 1f); } }
 	}
 
 	public class ScrollRect : UIBehaviour
 	{
 		// 1 is the top of a vertical list, 0 the bottom; stored as set (Unity lets the content overshoot).
 		public float verticalNormalizedPosition = 1f;
-		public float horizontalNormalizedPosition;
 	}
 }
