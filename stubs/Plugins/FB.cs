@@ -25,16 +25,12 @@ namespace Facebook.Unity
 		public string Error { get; set; }
 		public bool Cancelled { get; set; }
 		public IDictionary<string, object> ResultDictionary { get; set; }
-		public string RawResult { get; set; }
-		public AccessToken AccessToken { get; set; }
-		public string PostId { get; set; }
 
 		internal FBResult(IDictionary<string, object> dict, string error = null, bool cancelled = false)
 		{
 			ResultDictionary = dict ?? new Dictionary<string, object>();
 			Error = error;
 			Cancelled = cancelled;
-			RawResult = MiniJSON.Json.Serialize(ResultDictionary);
 		}
 	}
 
@@ -43,21 +39,18 @@ namespace Facebook.Unity
 		public static AccessToken CurrentAccessToken { get; internal set; }
 		public string UserId { get; private set; }
 		public string TokenString { get; private set; }
-		public IEnumerable<string> Permissions { get; private set; }
 
-		internal AccessToken(string userId, string tokenString, IEnumerable<string> permissions)
+		internal AccessToken(string userId, string tokenString)
 		{
 			UserId = userId;
 			TokenString = tokenString;
-			Permissions = permissions;
 		}
 	}
 
 	/// <summary>One FB.Feed call, as the game passed it.</summary>
 	public class FeedShare
 	{
-		public string ToId, Link, LinkName, LinkCaption, LinkDescription, Picture, MediaSource, ActionName, ActionLink, Reference;
-		public string UserId;
+		public string LinkCaption;
 	}
 
 	// Not static so that the global-namespace FB below can inherit these statics (some game files
@@ -93,10 +86,9 @@ namespace Facebook.Unity
 			FBResult result;
 			if (LoginAllowed)
 			{
-				var token = new AccessToken(TestUserId, "token-" + TestUserId, permissions ?? new string[0]);
+				var token = new AccessToken(TestUserId, "token-" + TestUserId);
 				AccessToken.CurrentAccessToken = token;
 				result = new FBResult(new Dictionary<string, object> { { "user_id", token.UserId }, { "access_token", token.TokenString } });
-				result.AccessToken = token;
 			}
 			else
 			{
@@ -153,14 +145,9 @@ namespace Facebook.Unity
 				result = new FBResult(null, "Not logged in");
 			else
 			{
-				Feeds.Add(new FeedShare {
-					ToId = toId, Link = link, LinkName = linkName, LinkCaption = linkCaption,
-					LinkDescription = linkDescription, Picture = picture, MediaSource = mediaSource,
-					ActionName = actionName, ActionLink = actionLink, Reference = reference,
-					UserId = AccessToken.CurrentAccessToken.UserId });
+				Feeds.Add(new FeedShare { LinkCaption = linkCaption });
 				string postId = AccessToken.CurrentAccessToken.UserId + "_" + Feeds.Count;
 				result = new FBResult(new Dictionary<string, object> { { "id", postId } });
-				result.PostId = postId;
 			}
 			if (callback != null) callback(result);
 		}

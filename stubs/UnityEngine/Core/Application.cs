@@ -28,7 +28,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string s_LoadedLevelName = "";
-		internal static int s_LoadedLevel = -1;
 
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 		/// <summary>Switches scene at the end of this frame (objects not kept by DontDestroyOnLoad are destroyed, the registered builder runs).</summary>

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		static readonly List<string> s_SceneOrder = new List<string>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_ToDestroy = new List<KeyValuePair<Object, float>>();
@@ -30,13 +29,9 @@ namespace UnityEngine
 		public static List<string> OpenedUrls { get; } = new List<string>();
 		/// <summary>Exceptions thrown by game code inside the loop (Unity logs them and goes on).</summary>
 		public static List<Exception> Errors { get; } = new List<Exception>();
-		/// <summary>Lines the engine and print() wrote (also written to the console).</summary>
-		public static List<string> LogLines { get; } = new List<string>();
-		public static bool QuitRequested { get; internal set; }
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!s_Scenes.ContainsKey(name)) s_SceneOrder.Add(name);
 			s_Scenes[name] = build;
 		}
 		/// <summary>Loads a scene now: destroys objects not kept by DontDestroyOnLoad, runs the builder, sets loadedLevelName.</summary>
@@ -47,16 +42,14 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToArray()) if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
 			s_Objects.Clear();
 			s_Coroutines.Clear(); s_Invokes.Clear(); s_ToDestroy.Clear();
-			s_Scenes.Clear(); s_SceneOrder.Clear();
+			s_Scenes.Clear();
 			s_PendingScene = null; s_PendingOp = null;
 			Time.Reset();
 			Input.Reset();
 			Physics.Reset();
 			Random.InitState(0);
-			OpenedUrls.Clear(); Errors.Clear(); LogLines.Clear(); s_Reported.Clear();
-			QuitRequested = false;
+			OpenedUrls.Clear(); Errors.Clear(); s_Reported.Clear();
 			Application.s_LoadedLevelName = "";
-			Application.s_LoadedLevel = -1;
 			Application.targetFrameRate = -1;
 			Platform = RuntimePlatform.Android;
 			Language = SystemLanguage.English;
@@ -195,7 +188,6 @@ namespace UnityEngine
 		}
 
 		// ---- scenes ----
-		internal static int SceneIndex(string name) { return s_SceneOrder.IndexOf(name); }
 		internal static void RequestScene(string name, AsyncOperation op) { s_PendingScene = name; s_PendingOp = op; }
 		static void SwitchScene(string name)
 		{
@@ -203,8 +195,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroy && !go.m_Asset) DestroyNow(go);
 			s_ToDestroy.RemoveAll(kv => kv.Key.m_Destroyed);
 			Application.s_LoadedLevelName = name;
-			Application.s_LoadedLevel = SceneIndex(name);
-			Time.s_LevelLoadTime = Time.time;
 			if (s_Scenes.TryGetValue(name, out Action build)) build?.Invoke();
 			else Log("Scene '" + name + "' has no builder registered; switched to an empty scene.");
 		}
@@ -310,10 +300,9 @@ namespace UnityEngine
 			// printed once per place and message, so a failing Update does not flood the output
 			if (s_Reported.Add(at + e.GetType() + e.Message)) Console.Error.WriteLine("Exception in " + at + ": " + e);
 		}
-		/// <summary>Engine messages and print(); kept in LogLines, written to the console when UNITY_LOG is set (as Debug does).</summary>
+		/// <summary>Engine messages and print(); written to the console when UNITY_LOG is set (as Debug does).</summary>
 		internal static void Log(string line)
 		{
-			LogLines.Add(line);
 			if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line);
 		}
 	}

@@ -7,11 +7,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -34,7 +30,7 @@ namespace UnityEngine
 		static readonly Queue<Gesture> s_Touches = new Queue<Gesture>(), s_Mouse = new Queue<Gesture>();
 		static Touch[] s_Current = new Touch[0];
 		static Vector2 s_LastTouch;
-		static bool s_MouseDown, s_MouseHeld, s_MouseUp;
+		static bool s_MouseDown, s_MouseUp;
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 
 		public static int touchCount { get { return s_Current.Length; } }
@@ -60,8 +56,8 @@ namespace UnityEngine
 			if (s_Touches.Count > 0)
 			{
 				Gesture g = s_Touches.Peek();
-				Touch t = new Touch { fingerId = 0, tapCount = 1, deltaTime = Time.unscaledDeltaTime };
-				if (g.frames == 0) { t.phase = TouchPhase.Began; t.position = g.from; t.deltaTime = 0; }
+				Touch t = new Touch();
+				if (g.frames == 0) { t.phase = TouchPhase.Began; t.position = g.from; }
 				else
 				{
 					g.elapsed += Time.unscaledDeltaTime;
@@ -70,7 +66,6 @@ namespace UnityEngine
 					t.phase = end ? TouchPhase.Ended : t.position == s_LastTouch ? TouchPhase.Stationary : TouchPhase.Moved;
 					if (end) s_Touches.Dequeue();
 				}
-				t.deltaPosition = g.frames == 0 ? Vector2.zero : t.position - s_LastTouch;
 				s_LastTouch = t.position;
 				g.frames++;
 				s_Current = new[] { t };
@@ -80,9 +75,9 @@ namespace UnityEngine
 			if (s_Mouse.Count > 0)
 			{
 				Gesture g = s_Mouse.Peek();
-				if (g.frames == 0) { s_MouseDown = s_MouseHeld = true; mousePosition = g.from; }
+				if (g.frames == 0) { s_MouseDown = true; mousePosition = g.from; }
 				else if (g.frames == 1) mousePosition = g.to;
-				else { s_MouseUp = true; s_MouseHeld = false; s_Mouse.Dequeue(); }
+				else { s_MouseUp = true; s_Mouse.Dequeue(); }
 				g.frames++;
 			}
 		}
@@ -91,7 +86,7 @@ namespace UnityEngine
 			s_QueuedKeys.Clear(); s_Down.Clear(); s_Held.Clear(); s_Up.Clear();
 			s_Touches.Clear(); s_Mouse.Clear();
 			s_Current = new Touch[0];
-			s_MouseDown = s_MouseHeld = s_MouseUp = false;
+			s_MouseDown = s_MouseUp = false;
 			mousePosition = Vector3.zero;
 		}
 	}

@@ -25,8 +25,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
@@ -97,15 +95,12 @@ namespace UnityEngine
 	{
 		public ControllerColliderHit(CharacterController controller, Collider collider, Vector3 point, Vector3 normal, Vector3 moveDirection)
 		{
-			this.controller = controller; this.collider = collider; this.point = point; this.normal = normal; this.moveDirection = moveDirection;
+			this.controller = controller; this.collider = collider;
 		}
 		public CharacterController controller { get; }
 		public Collider collider { get; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Vector3 point { get; }
-		public Vector3 normal { get; }
-		public Vector3 moveDirection { get; }
 	}
 
 	public class Collision
@@ -122,7 +117,6 @@ namespace UnityEngine
 		public Vector3 center { get; set; } = Vector3.zero;
 		public float stepOffset { get; set; } = 0.3f;
 		public bool isGrounded { get; private set; }
-		public Vector3 velocity { get; private set; }
 		public CollisionFlags collisionFlags { get; private set; }
 
 		internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; float d = radius * 2; s = new Vector3(d, Math.Max(height, d), d); }
@@ -149,7 +143,6 @@ namespace UnityEngine
 			isGrounded = feet <= ground + 1e-3f;
 			if (isGrounded && feet != ground) t.position += new Vector3(0, ground - feet, 0);
 			collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
-			velocity = Time.deltaTime > 0 ? (t.position - start) / Time.deltaTime : Vector3.zero;
 			return collisionFlags;
 		}
 	}
@@ -192,7 +185,7 @@ namespace UnityEngine
 					if (RayBox(origin, d, c.bounds, out float dist, out Vector3 normal) && dist <= best)
 					{
 						best = dist; found = true;
-						hit = new RaycastHit { collider = c, distance = dist, point = origin + d * dist, normal = normal };
+						hit = new RaycastHit { collider = c, distance = dist };
 					}
 				}
 			}

@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float s_TimeScale = 1f;
-		internal static float s_LevelLoadTime;
 
 		public static float time { get; internal set; }
 		/// <summary>The last step times timeScale.</summary>
@@ -15,7 +14,6 @@ namespace UnityEngine
 		/// <summary>Advances by the unscaled step (simulated), so runs repeat.</summary>
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0 ? 0 : value; } }
 
 		internal static void Advance(float dt)
@@ -33,8 +31,6 @@ namespace UnityEngine
 			time = deltaTime = unscaledDeltaTime = unscaledTime = smoothDeltaTime = realtimeSinceStartup = 0;
 			frameCount = 0;
 			s_TimeScale = 1f;
-			s_LevelLoadTime = 0;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 }

@@ -32,19 +32,16 @@ namespace UnityEngine
 	{
 		byte[] m_Bytes = new byte[0];
 
-		public string url { get; }
 		public bool isDone { get; private set; }
 		/// <summary>Null on success; the reason on failure (no connection, timeout, non-2xx status).</summary>
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			try
 			{
 				using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
@@ -63,8 +60,6 @@ namespace UnityEngine
 					using (HttpResponseMessage res = client.Send(req))
 					{
 						m_Bytes = res.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-						foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (var h in res.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 						if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
 				}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator and legacy Animation: no animation runs, they record triggers, bools, floats, ints and played states.
+// Stand-in for Unity's Animator and legacy Animation: no animation runs, they record triggers, bools and played states.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,8 +8,6 @@ namespace UnityEngine
 		public float speed = 1f;
 		/// Triggers set, in order (SetTrigger); nothing consumes them here.
 		public List<string> triggers = new List<string>();
-		/// State names passed to Play, in order.
-		public List<string> played = new List<string>();
 		public Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public string lastTrigger { get { return triggers.Count > 0 ? triggers[triggers.Count - 1] : null; } }
@@ -17,7 +15,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { triggers.Add(name); }
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-		public void Play(string stateName) { played.Add(stateName); }
+		public void Play(string stateName) { }
 	}
 
 	public class AnimationClip : Object
@@ -30,8 +28,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float speed = 1f;
 		public float time;
-		public float weight;
-		public bool enabled;
 	}
 
 	public class Animation : Behaviour
@@ -40,7 +36,6 @@ namespace UnityEngine
 		/// State names started by Play/CrossFade, in order.
 		public List<string> played = new List<string>();
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		string current;
 
 		public string lastPlayed { get { return played.Count > 0 ? played[played.Count - 1] : null; } }
 
@@ -55,10 +50,8 @@ namespace UnityEngine
 		}
 		public bool Play(string name)
 		{
-			if (current != null) this[current].enabled = false;
 			AnimationState s = this[name];
-			s.time = 0f; s.enabled = true; s.weight = 1f;
-			current = name;
+			s.time = 0f;
 			played.Add(name);
 			return true;
 		}

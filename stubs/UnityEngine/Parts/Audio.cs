@@ -5,9 +5,8 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length;
 		public AudioClip() { }
-		public AudioClip(string name, float length = 1f) { this.name = name; this.length = length; }
+		public AudioClip(string name) { this.name = name; }
 	}
 
 	public class AudioSource : Behaviour

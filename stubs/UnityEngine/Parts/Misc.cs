@@ -5,8 +5,8 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		// Every line goes to Host.LogLines; the console sees it only when UNITY_LOG is set.
-		static void Write(string line) { Host.LogLines.Add(line); if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line); }
+		// The console sees every line only when UNITY_LOG is set.
+		static void Write(string line) { if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line); }
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
@@ -26,8 +26,7 @@ namespace UnityEngine
 	/// The game's native Android activity is not here: every static call answers the device id that the host holds.
 	public class AndroidJavaClass : IDisposable
 	{
-		public readonly string className;
-		public AndroidJavaClass(string className) { this.className = className; }
+		public AndroidJavaClass(string className) { }
 		public T CallStatic<T>(string method, params object[] args) { return (T)(object)Host.AndroidDeviceId; }
 		public void Dispose() { }
 	}

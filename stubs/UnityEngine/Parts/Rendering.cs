@@ -97,7 +97,6 @@ namespace UnityEngine
 	{
 		/// Number of Blit calls so far (nothing is drawn).
 		public static int blitCount;
-		public static Material lastBlitMaterial;
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { blitCount++; lastBlitMaterial = mat; }
+		public static void Blit(Texture source, RenderTexture dest, Material mat) { blitCount++; }
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 		public static float fogDensity = 0.01f;
 		public static float fogStartDistance = 0f;
@@ -34,12 +33,6 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static float shadowDistance = 150f;
-	}
-
-	public static class Screen
-	{
-		public static int width = 1024;
-		public static int height = 768;
 	}
 
 	public class ParticleSystem : Component
@@ -56,16 +49,12 @@ namespace UnityEngine
 	{
 		internal static void Reset()
 		{
-			RenderSettings.fog = false;
 			RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 			RenderSettings.fogDensity = 0.01f;
 			RenderSettings.fogStartDistance = 0f;
 			RenderSettings.fogEndDistance = 300f;
 			QualitySettings.shadowDistance = 150f;
-			Screen.width = 1024;
-			Screen.height = 768;
 			Graphics.blitCount = 0;
-			Graphics.lastBlitMaterial = null;
 		}
 	}
 }
