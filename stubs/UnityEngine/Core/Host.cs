@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		static readonly List<string> s_SceneOrder = new List<string>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_ToDestroy = new List<KeyValuePair<Object, float>>();
@@ -30,13 +29,9 @@ namespace UnityEngine
 		public static List<string> OpenedUrls { get; } = new List<string>();
 		/// <summary>Exceptions thrown by game code inside the loop (Unity logs them and goes on).</summary>
 		public static List<Exception> Errors { get; } = new List<Exception>();
-		/// <summary>Lines the engine and print() wrote (also written to the console).</summary>
-		public static List<string> LogLines { get; } = new List<string>();
-		public static bool QuitRequested { get; internal set; }
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!s_Scenes.ContainsKey(name)) s_SceneOrder.Add(name);
 			s_Scenes[name] = build;
 		}
 		/// <summary>Loads a scene now: destroys objects not kept by DontDestroyOnLoad, runs the builder, sets loadedLevelName.</summary>
@@ -47,16 +42,14 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToArray()) if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
 			s_Objects.Clear();
 			s_Coroutines.Clear(); s_Invokes.Clear(); s_ToDestroy.Clear();
-			s_Scenes.Clear(); s_SceneOrder.Clear();
+			s_Scenes.Clear();
 			s_PendingScene = null; s_PendingOp = null;
 			Time.Reset();
 			Input.Reset();
 			Physics.Reset();
 			Random.InitState(0);
-			OpenedUrls.Clear(); Errors.Clear(); LogLines.Clear(); s_Reported.Clear();
-			QuitRequested = false;
+			OpenedUrls.Clear(); Errors.Clear(); s_Reported.Clear();
 			Application.s_LoadedLevelName = "";
-			Application.s_LoadedLevel = -1;
 			Application.targetFrameRate = -1;
 			Platform = RuntimePlatform.Android;
 			Language = SystemLanguage.English;
@@ -108,9 +101,6 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.QueueKey(key); }
 		public static void Swipe(Vector2 from, Vector2 to, float seconds = 0.1f) { Input.QueueTouch(from, to, seconds); }
-		public static void Tap(Vector2 at) { Input.QueueTouch(at, at, 0f); }
-		public static void MouseDrag(Vector2 from, Vector2 to) { Input.QueueMouse(from, to); }
-		public static void SendMessageTo(GameObject go, string method, object arg = null) { go.SendMessage(method, arg, SendMessageOptions.RequireReceiver); }
 
 		/// <summary>A prefab asset: never active, gets no Awake/Update, is not found by Find; Instantiate copies of it are normal objects. Children parented under it become part of it.</summary>
 		public static GameObject NewPrefab(string name)
@@ -120,8 +110,6 @@ namespace UnityEngine
 			Register(go);
 			return go;
 		}
-		/// <summary>Every object that exists now (not destroyed), prefabs included, in creation order.</summary>
-		public static List<GameObject> AllObjects() { return s_Objects.FindAll(g => !g.m_Destroyed); }
 
 		// ---- registry and activity ----
 		internal static void Register(GameObject go) { s_Objects.Add(go); }
@@ -200,8 +188,6 @@ namespace UnityEngine
 		}
 
 		// ---- scenes ----
-		internal static int SceneIndex(string name) { return s_SceneOrder.IndexOf(name); }
-		internal static string SceneName(int index) { return index >= 0 && index < s_SceneOrder.Count ? s_SceneOrder[index] : null; }
 		internal static void RequestScene(string name, AsyncOperation op) { s_PendingScene = name; s_PendingOp = op; }
 		static void SwitchScene(string name)
 		{
@@ -209,8 +195,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroy && !go.m_Asset) DestroyNow(go);
 			s_ToDestroy.RemoveAll(kv => kv.Key.m_Destroyed);
 			Application.s_LoadedLevelName = name;
-			Application.s_LoadedLevel = SceneIndex(name);
-			Time.s_LevelLoadTime = Time.time;
 			if (s_Scenes.TryGetValue(name, out Action build)) build?.Invoke();
 			else Log("Scene '" + name + "' has no builder registered; switched to an empty scene.");
 		}
@@ -286,10 +270,6 @@ namespace UnityEngine
 			foreach (InvokeEntry e in s_Invokes) if (e.mb == (object)mb && (name == null || e.name == name)) e.cancelled = true;
 			s_Invokes.RemoveAll(e => e.cancelled);
 		}
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_Invokes.Exists(e => !e.cancelled && e.mb == (object)mb && (name == null || e.name == name));
-		}
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -320,10 +300,9 @@ namespace UnityEngine
 			// printed once per place and message, so a failing Update does not flood the output
 			if (s_Reported.Add(at + e.GetType() + e.Message)) Console.Error.WriteLine("Exception in " + at + ": " + e);
 		}
-		/// <summary>Engine messages and print(); kept in LogLines, written to the console when UNITY_LOG is set (as Debug does).</summary>
+		/// <summary>Engine messages and print(); written to the console when UNITY_LOG is set (as Debug does).</summary>
 		internal static void Log(string line)
 		{
-			LogLines.Add(line);
 			if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line);
 		}
 	}

@@ -32,22 +32,16 @@ namespace UnityEngine
 	{
 		byte[] m_Bytes = new byte[0];
 
-		public string url { get; }
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		/// <summary>Null on success; the reason on failure (no connection, timeout, non-2xx status).</summary>
 		public string error { get; private set; }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-		public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(m_Bytes); return t; } }
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			try
 			{
 				using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
@@ -66,8 +60,6 @@ namespace UnityEngine
 					using (HttpResponseMessage res = client.Send(req))
 					{
 						m_Bytes = res.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-						foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-						foreach (var h in res.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 						if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
 				}
@@ -75,9 +67,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e is System.Threading.Tasks.TaskCanceledException ? "Request timeout" : e.InnerException?.Message ?? e.Message; }
 			isDone = true;
 		}
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 		public void Dispose() { }
 	}
 }

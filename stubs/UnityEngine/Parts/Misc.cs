@@ -5,20 +5,12 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		// Every line goes to Host.LogLines; the console sees it only when UNITY_LOG is set.
-		static void Write(string line) { Host.LogLines.Add(line); if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line); }
+		// The console sees every line only when UNITY_LOG is set.
+		static void Write(string line) { if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"))) Console.WriteLine(line); }
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogError(object message) { Write("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
 	public class MissingReferenceException : SystemException
@@ -34,8 +26,7 @@ namespace UnityEngine
 	/// The game's native Android activity is not here: every static call answers the device id that the host holds.
 	public class AndroidJavaClass : IDisposable
 	{
-		public readonly string className;
-		public AndroidJavaClass(string className) { this.className = className; }
+		public AndroidJavaClass(string className) { }
 		public T CallStatic<T>(string method, params object[] args) { return (T)(object)Host.AndroidDeviceId; }
 		public void Dispose() { }
 	}

@@ -4,13 +4,10 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public float range = 10f;
-		public Color color = Color.white;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
 		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 
 		/// The first enabled Camera on an active object tagged "MainCamera", or null.
@@ -27,7 +24,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 		public static float fogDensity = 0.01f;
 		public static float fogStartDistance = 0f;
@@ -39,18 +35,8 @@ namespace UnityEngine
 		public static float shadowDistance = 150f;
 	}
 
-	public static class Screen
-	{
-		public static int width = 1024;
-		public static int height = 768;
-	}
-
 	public class ParticleSystem : Component
 	{
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
 	}
 
 	public class GUIText : Behaviour
@@ -63,16 +49,12 @@ namespace UnityEngine
 	{
 		internal static void Reset()
 		{
-			RenderSettings.fog = false;
 			RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 			RenderSettings.fogDensity = 0.01f;
 			RenderSettings.fogStartDistance = 0f;
 			RenderSettings.fogEndDistance = 300f;
 			QualitySettings.shadowDistance = 150f;
-			Screen.width = 1024;
-			Screen.height = 768;
 			Graphics.blitCount = 0;
-			Graphics.lastBlitMaterial = null;
 		}
 	}
 }
