@@ -284,7 +284,7 @@ public class OnlineManager : MonoBehaviour
 
 		IDictionary myRank = answer != null ? answer ["my_rank"] as IDictionary : null;
 		isMyRankThere = myRank != null;
-		LeadboardPrefabController myRow = myRankCanvas != null ? FindIn<LeadboardPrefabController> (myRankCanvas.transform) : null;
+		LeadboardPrefabController myRow = myRankCanvas != null ? myRankCanvas.GetComponentInChildren<LeadboardPrefabController> (true) : null;
 		if (myRow != null) {
 			myRow.gameObject.SetActive (isMyRankThere);
 			FillRow (myRow, myRank);
@@ -315,27 +315,11 @@ public class OnlineManager : MonoBehaviour
 		if (leaderBoardCanvas == null) {
 			return null;
 		}
-		LeaderBoardUIManager screen = FindIn<LeaderBoardUIManager> (leaderBoardCanvas.transform);
+		LeaderBoardUIManager screen = leaderBoardCanvas.GetComponentInChildren<LeaderBoardUIManager> (true);
 		if (screen != null && screen.leaderboardContent != null) {
 			return screen.leaderboardContent.transform;
 		}
 		return leaderBoardCanvas.transform;
-	}
-
-	/// <summary>The first T on this transform or below it.</summary>
-	static T FindIn<T> (Transform root) where T : Component
-	{
-		T found = root.GetComponent<T> ();
-		if (found != null) {
-			return found;
-		}
-		foreach (Transform child in root) {
-			found = FindIn<T> (child);
-			if (found != null) {
-				return found;
-			}
-		}
-		return null;
 	}
 
 	static void HideTransBG (GameObject transBG)
