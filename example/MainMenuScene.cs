@@ -23,6 +23,9 @@ public static class MainMenuScene
 			MainMenuUIManager m = go.GetComponent<MainMenuUIManager> ();
 			m.storeScreen = store.gameObject;
 			store.mainMenuScreen = go;
+			// popups and the tournament's score and timer start hidden, as the scene file saves them
+			foreach (GameObject hidden in new[] { m.tournamentPopUp, m.infoScreen, m.storeScreenPopUp, m.ScoreAndTimer, store.coinsContent })
+				hidden.SetActive (false);
 		});
 		return menu;
 	}

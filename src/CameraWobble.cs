@@ -29,8 +29,8 @@ public class CameraWobble : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (wobbling) {
-			// A new pingPong RotateBy tween is added every frame while wobbling is true; the side,
-			// slide and jump handlers clear these only through iTween.Stop.
+			// The pingPong RotateBy is asked for every frame while wobbling is true; iTween drops
+			// the request while the same tween runs, and the side, slide and jump handlers stop it.
 			iTween.RotateBy(gameObject, iTween.Hash("z", (shakeAmount), "easetype", "easeInOutSine", "looptype", "pingPong", "speed", speed));
 		}
 

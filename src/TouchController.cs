@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Turns touches, mouse drags and the arrow keys into gestures and raises On_Gesture. A move of at
+/// Turns touches and the arrow keys into gestures and raises On_Gesture. A move of at
 /// least minSwipeDistance pixels is a swipe along its dominant axis; a short touch is a SingleTap,
 /// and a second tap within doubleTapInterval is a DubbleTap. Nothing is raised while
 /// isInputsDisabled is set.
@@ -80,13 +80,6 @@ public class TouchController : MonoBehaviour
 			case TouchPhase.Canceled:
 				isTracking = false;
 				break;
-			}
-		} else {
-			if (Input.GetMouseButtonDown (0)) {
-				BeginGesture (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
-			}
-			if (Input.GetMouseButtonUp (0)) {
-				EndGesture (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
 			}
 		}
 	}

@@ -27,6 +27,7 @@ public class LevelSelectionTests : World
 				t.continueButton.AddComponent<Button> ();
 			}, false);
 			screen = MainMenuScene.Add<LevelSelectionUIManager> ("LevelSelection", go => {
+				go.GetComponent<LevelSelectionUIManager> ().losAneglesDescription.SetActive (false);
 				images = Wiring.Fill (go.AddComponent<LevelSelectionImageController> ());
 				images.spawnPointLeft.position = new Vector3 (-10, 0, 0);
 				images.spawnPointRight.position = new Vector3 (10, 0, 0);

@@ -66,6 +66,7 @@ public class SceneryTests : World
 			return monkey;
 		}).ToArray ();
 		GameObject[] rays = { Obj ("LightRay"), Obj ("LightRay") };
+		System.Array.ForEach (rays, ray => ray.SetActive (false));
 		AzEnvironments env = MainMenuScene.Add<AzEnvironments> ("Section", go => {
 			go.AddComponent<RandomWorld> ();
 			Wiring.Fill (go.GetComponent<RandomWorld> ());
@@ -98,6 +99,28 @@ public class SceneryTests : World
 			env.gameObject.SetActive (true);
 		}
 		Assert.Equal (4, used.Count);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
+	public void TheCameraSwaysWithinItsShakeAmountAndDipsByThreeOnS ()
+	{
+		CameraWobble wobble = MainMenuScene.Add<CameraWobble> ("Main Camera", go => {
+			go.transform.localPosition = new Vector3 (0, 6, 0);
+			CameraWobble w = go.GetComponent<CameraWobble> ();
+			w.shakeAmount = 0.01f;
+			w.speed = 5f;
+			w._shakeAmount = 0.02f;
+			w._speed = 20f;
+		});
+		Host.Run (3f);
+		Assert.InRange (Mathf.DeltaAngle (0, wobble.transform.localEulerAngles.z), -3.7f, 3.7f);
+
+		Host.PressKey (KeyCode.S);
+		Host.Run (0.6f);
+		Assert.Equal (3f, wobble.transform.localPosition.y, 1);
+		Host.Run (1.2f);
+		Assert.Equal (6f, wobble.transform.localPosition.y, 1);
 		Assert.Empty (Host.Errors);
 	}
 

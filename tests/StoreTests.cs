@@ -57,7 +57,7 @@ public class StoreTests : World
 		Assert.Contains ("\"SelectedMusic\":\"bg2\"", saved);
 
 		store.BuyButtonPressed (2);          // the clip upgrade costs 200
-		Assert.True (store.coinsLowPopUp.activeSelf);
+		Assert.True (store.coinsLowPopUp.activeSelf && !store.sucessPopupClose.activeSelf);
 		Assert.Equal ("0", Upgrades ["AmmoBox"]);
 		Assert.Equal ("100", store.playerCoinsText.text);
 		Assert.Equal (saved, PlayerPrefs.GetString ("PlayerGameDetails"));
@@ -81,7 +81,7 @@ public class StoreTests : World
 
 		store.BuyButtonPressed (15);
 
-		Assert.True (store.sucessPopupClose.activeSelf);
+		Assert.True (store.sucessPopupClose.activeSelf && !store.coinsLowPopUp.activeSelf);
 		Assert.Equal ("0", Singleton.GetInstance ().playerDetailsDict ["Coins"]);
 		Assert.Contains ("\"Coins\":\"0\"", PlayerPrefs.GetString ("PlayerGameDetails"));
 		Assert.True (Host.RunUntil (() => File.Exists (file), 2f));

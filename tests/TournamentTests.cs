@@ -27,6 +27,8 @@ public static class MenuScreens
 			TournamentPopUpUIManager t = go.GetComponent<TournamentPopUpUIManager> ();
 			t.continueButton.AddComponent<Button> ();
 			t.restartTournamentButton.AddComponent<Button> ();
+			foreach (GameObject hidden in new[] { t.startTournamentButton, t.continueButton, t.restartTournamentButton, t.thiefsText, t.loginPopUp, t.connectionPopUp })
+				hidden.SetActive (false);
 		}, false).gameObject;
 		menu.loadingScreen = MainMenuScene.Add<LoadingUIManager> ("LoadingScreen", go => go.GetComponent<LoadingUIManager> ().mainMenuScreen = home, false).gameObject;
 		LeaderBoardUIManager board = MainMenuScene.Add<LeaderBoardUIManager> ("LeaderboardScreen", go => {
@@ -43,6 +45,7 @@ public static class MenuScreens
 			Resolution r = go.GetComponent<Resolution> ();
 			r.leaderBoardCanvas = board.gameObject;
 			r.myRankCanvas = board.myRankPopUp;
+			r.leaderBoardTransBG.SetActive (false);
 		});
 		return menu;
 	}
@@ -90,6 +93,7 @@ public class TournamentTests : World
 		popUp.StartTournament ();
 		Host.Step ();
 		Assert.True (popUp.loginPopUp.activeSelf);
+		Assert.False (popUp.connectionPopUp.activeSelf);
 		popUp.LoginPopUpYesClicked ();
 		Assert.True (Host.RunUntil (() => menu.loadingScreen.activeSelf, 2f));
 

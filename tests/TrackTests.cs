@@ -159,4 +159,21 @@ public class TrackTests : World
 		Assert.Equal (Vector3.zero, piece.transform.position);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void AnAnimalAttacksWhenTheRunnerCollidesWithItOnly ()
+	{
+		GameObject animal = Obj ("Jaguar", Vector3.zero);
+		Animation animation = animal.AddComponent<Animation> ();
+		animal.AddComponent<AnimalController> ();
+		animal.SetActive (true);
+		animal.SendMessage ("OnCollisionEnter", new Collision (Solid ("Barricade", Vector3.zero, Vector3.one).GetComponent<Collider> ()));
+		Assert.Null (animation.lastPlayed);
+		GameObject runner = Obj ("RonnieRun", Vector3.zero);
+		runner.AddComponent<CharacterController> ();
+		runner.SetActive (true);
+		animal.SendMessage ("OnCollisionEnter", new Collision (runner.GetComponent<Collider> ()));
+		Assert.Equal ("Attack", animation.lastPlayed);
+		Assert.Empty (Host.Errors);
+	}
 }

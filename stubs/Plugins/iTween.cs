@@ -14,7 +14,9 @@ using UnityEngine;
 /// MoveBy and RotateBy act in the object's own space, step by step, so they add up with other
 /// motion; RotateBy amounts are full turns. ScaleBy multiplies the local scale.
 /// A tween pauses while its object is inactive; at its end it sets the exact final value, sends
-/// oncomplete and removes itself. Loops never end.
+/// oncomplete and removes itself. Loops never end. When a tween begins (after its delay), a running
+/// tween of the same kind on the object with the same arguments drops it; one with other
+/// arguments is replaced by it.
 /// </summary>
 public class iTween : MonoBehaviour
 {
@@ -124,8 +126,20 @@ public class iTween : MonoBehaviour
 		return new Vector3(Number("x", basis.x), Number("y", basis.y), Number("z", basis.z));
 	}
 
-	void Begin()
+	/// <summary>Starts the tween, unless one of the same kind with the same arguments already runs on
+	/// the object; one of the same kind with other arguments is replaced. Returns whether it started.</summary>
+	bool Begin()
 	{
+		foreach (iTween other in running.ToArray())
+			if (other != this && other != null && other.gameObject == gameObject && other.kind == kind && other.begun && !other.stopped)
+			{
+				if (SameArgs(other.args))
+				{
+					Kill();
+					return false;
+				}
+				other.Kill();
+			}
 		begun = true;
 		switch (kind)
 		{
@@ -154,6 +168,18 @@ public class iTween : MonoBehaviour
 				break;
 		}
 		if (useSpeed && speed > 0f) time = (to - from).magnitude / speed;
+		return true;
+	}
+
+	bool SameArgs(Dictionary<string, object> others)
+	{
+		if (others.Count != args.Count) return false;
+		foreach (KeyValuePair<string, object> e in args)
+		{
+			object v;
+			if (!others.TryGetValue(e.Key, out v) || !Equals(v, e.Value)) return false;
+		}
+		return true;
 	}
 
 	void OnEnable()
@@ -173,7 +199,8 @@ public class iTween : MonoBehaviour
 			delay -= dt;
 			if (delay > 0f) return;
 			dt = -delay;
-			Begin();
+			if (!Begin())
+				return;
 		}
 		elapsed += dt;
 		if (time <= 0f || (loopType == Loop.None && elapsed >= time))

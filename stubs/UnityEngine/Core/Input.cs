@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input: keys, touches and mouse, fed by Host.PressKey / Swipe / Tap / MouseDrag one frame at a time.
+// Stand-in for Unity's Input: keys and touches, fed by Host.PressKey / Swipe one frame at a time.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,7 +18,6 @@ namespace UnityEngine
 		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
 		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
 	}
 
 	public static class Input
@@ -27,18 +26,13 @@ namespace UnityEngine
 
 		static readonly List<KeyCode> s_QueuedKeys = new List<KeyCode>();
 		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
-		static readonly Queue<Gesture> s_Touches = new Queue<Gesture>(), s_Mouse = new Queue<Gesture>();
+		static readonly Queue<Gesture> s_Touches = new Queue<Gesture>();
 		static Touch[] s_Current = new Touch[0];
 		static Vector2 s_LastTouch;
-		static bool s_MouseDown, s_MouseUp;
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
 
 		public static int touchCount { get { return s_Current.Length; } }
 		public static Touch GetTouch(int index) { return s_Current[index]; }
-
-		public static Vector3 mousePosition { get; private set; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
 		internal static void QueueKey(KeyCode key) { s_QueuedKeys.Add(key); }
 		internal static void QueueTouch(Vector2 from, Vector2 to, float seconds) { s_Touches.Enqueue(new Gesture { from = from, to = to, seconds = seconds }); }
@@ -70,24 +64,12 @@ namespace UnityEngine
 				g.frames++;
 				s_Current = new[] { t };
 			}
-
-			s_MouseDown = s_MouseUp = false;
-			if (s_Mouse.Count > 0)
-			{
-				Gesture g = s_Mouse.Peek();
-				if (g.frames == 0) { s_MouseDown = true; mousePosition = g.from; }
-				else if (g.frames == 1) mousePosition = g.to;
-				else { s_MouseUp = true; s_Mouse.Dequeue(); }
-				g.frames++;
-			}
 		}
 		internal static void Reset()
 		{
 			s_QueuedKeys.Clear(); s_Down.Clear(); s_Held.Clear(); s_Up.Clear();
-			s_Touches.Clear(); s_Mouse.Clear();
+			s_Touches.Clear();
 			s_Current = new Touch[0];
-			s_MouseDown = s_MouseUp = false;
-			mousePosition = Vector3.zero;
 		}
 	}
 }

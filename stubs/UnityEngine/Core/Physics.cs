@@ -105,6 +105,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
+		public Collision(Collider collider) { this.collider = collider; }
 		public Collider collider { get; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
