@@ -282,11 +282,11 @@ public class GameplayUIManager : MonoBehaviour
     /// </summary>
     public void PauseButtonClicked()
     {
-        // The button stays disabled from here on; this method never turns it back on.
-        PauseButton.interactable = false;
         // Does not pause while timeScale is strictly between 0 and 1.
         if (!(Time.timeScale > 0 && Time.timeScale< 1))
         {
+            // The countdown after the pause turns the button back on.
+            PauseButton.interactable = false;
             isPauseClicked = true;
            TouchController.Instance.isInputsDisabled = true;
            StartCoroutine(checkThiefForPause());

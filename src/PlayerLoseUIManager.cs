@@ -479,19 +479,11 @@ public class PlayerLoseUIManager : MonoBehaviour
 
 	public void ReviveAndPlayYes()
 	{
-		// The cost comes off the stored total, and off the run's coinCount too. Re-enabling this
-		// screen adds coinCount again, and lowering it here keeps that addition from returning the
-		// spent coins.
+		// The cost comes off the stored total, which already holds the run's coins, so coinCount
+		// starts again at 0 and the next screen banks only the coins collected after the revive.
 		playerCurrentCoinCount =  int.Parse((string)gameManager.playerDetailsDict ["Coins"]);
 		playerCurrentCoinCount -= reviveNPlayCoins;
-		PlayerManager.Instance.coinCount -= reviveNPlayCoins;
-
-		// Clamped so the run's coins never go negative. For example, 30 run coins minus a cost of
-		// 100 becomes 0, not -70.
-		if(PlayerManager.Instance.coinCount <= 0)
-		{
-			PlayerManager.Instance.coinCount = 0;
-		}
+		PlayerManager.Instance.coinCount = 0;
 
 		// The deduction is saved before the revive starts, so the coins are spent even if the
 		// revive does not go ahead.

@@ -44,7 +44,7 @@ public class PlayerWinUIManager :  MonoBehaviour {
 		// Each branch shows the larger of the stored high score and this run's score, so the best
 		// text is right before UpdatingScoreInDict has saved the new value. Stored scores must
 		// parse as int or int.Parse throws.
-		if(MainMenuUIManager.Instance.fromLALevel == 1) {
+		if(MainMenuUIManager.Instance.fromLALevel == 1 && Application.loadedLevelName == "LAGamePlay") {
 			highScoreDetails.SetActive(true);
 			string temp = (string)Singleton.Instance.playerDetailsDict["LAHighScore"];
 			if(int.Parse(temp) > PlayerManager.Instance.score) {
@@ -54,7 +54,7 @@ public class PlayerWinUIManager :  MonoBehaviour {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
 			}
 		}
-		else if(MainMenuUIManager.Instance.fromGCLevel == 2  ) {
+		else if(MainMenuUIManager.Instance.fromGCLevel == 2 && Application.loadedLevelName == "GCGamePlay") {
 			highScoreDetails.SetActive(true);
 			string temp = (string)Singleton.Instance.playerDetailsDict["GCHighScore"];
 			if(int.Parse(temp) > PlayerManager.Instance.score) {
@@ -64,7 +64,7 @@ public class PlayerWinUIManager :  MonoBehaviour {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
 			}
 		}
-		else if(MainMenuUIManager.Instance.fromAZLevel == 3) {
+		else if(MainMenuUIManager.Instance.fromAZLevel == 3 && Application.loadedLevelName == "AZGamePlay") {
 			highScoreDetails.SetActive(true);
 			yourBestText.text = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];
 			string temp = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];

@@ -270,12 +270,11 @@ public class ThiefController : CharacterMainClass
 			_detected = DetectObstacleOnLane (laneToCheck);
 			int distance = Mathf.Abs (currentLaneNumber - laneToCheck);
 			if (!_detected) {
-				// From lane 2 the second lane checked is always one step away, so the first branch
-				// fails there and the second one adds nothing either.
+				// From lane 2 the second lane checked is one step away, so the second branch adds it.
 				if (distance > 1 && currentLaneNumber != 2) {
 					
 					availableLanesList.Add (laneToCheck);
-				} else if (currentLaneNumber == 1 || currentLaneNumber == 3) {
+				} else if (currentLaneNumber == 2) {
 					
 					availableLanesList.Add (laneToCheck);
 				}

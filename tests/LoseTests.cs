@@ -141,4 +141,20 @@ public class LoseTests : World
 		Assert.Empty (Host.Errors);
 		FB.LogOut ();
 	}
+
+	[Fact]
+	public void AfterAReviveTheNextLoseScreenBanksOnlyTheCoinsCollectedSinceIt ()
+	{
+		Level level = LevelRun.Load ("LAGamePlay", 1);
+		level.manager.coinCount = 100;
+		LevelRun.Hit (level, "BackDieObstacles");
+		Host.Run (1.1f, 0.1f);
+		level.lose.ReviveAndPlayYes ();
+		Host.Run (7f, 0.1f);
+		LevelRun.Hit (level, "FrontDieObstacles");
+		Host.Run (1.1f, 0.1f);
+		Assert.True (level.lose.gameObject.activeSelf);
+		Assert.Equal ("540", LevelRun.Stored ("PlayerGameDetails") ["Coins"]);
+		Assert.Empty (Host.Errors);
+	}
 }

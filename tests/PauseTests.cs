@@ -93,4 +93,16 @@ public class PauseTests : World
 		Assert.Equal (1f, Time.timeScale);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void APauseRefusedInThePowerShotsSlowMotionLeavesThePauseButtonOn ()
+	{
+		Level level = LevelRun.Load ("GCGamePlay", 1);
+		level.runner.PowerShotButton ();
+		level.ui.PauseButtonClicked ();
+		Host.Run (3f, 0.1f);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.True (level.ui.PauseButton.interactable);
+		Assert.Empty (Host.Errors);
+	}
 }

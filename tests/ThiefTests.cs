@@ -121,12 +121,27 @@ public class ThiefTests : World
 		Vector3 ahead = t.transform.position + new Vector3 (0, 0, 25);
 		Obstacle (ahead, ObstacleManager.DodgeType.kJump, ObstacleManager.DodgeType.kSlide);
 		Obstacle (ahead - Vector3.right * LevelScene.LaneWidth, ObstacleManager.DodgeType.kNone);
+		// the world's seed makes the blocked right lane the first side lane checked
 		Obstacle (ahead + Vector3.right * LevelScene.LaneWidth, ObstacleManager.DodgeType.kNone);
 		int before = t.animator.triggers.Count;
 		Host.Run (1f, 1f / 60);
 		string dodge = Assert.Single (t.animator.triggers.GetRange (before, t.animator.triggers.Count - before));
 		Assert.Contains (dodge, new[] { "JumpV1", "JumpV2", "SlideV1" });
 		Assert.Equal (0f, t.transform.position.x, 3);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
+	public void FromTheMiddleLaneTheThiefTakesTheFreeLaneWhenTheOtherTwoAreBlocked ()
+	{
+		Level l = Load ();
+		ThiefController t = l.thief;
+		Vector3 ahead = t.transform.position + new Vector3 (0, 0, 25);
+		Obstacle (ahead, ObstacleManager.DodgeType.kNone);
+		// the world's seed makes the blocked right lane the first side lane checked
+		Obstacle (ahead + Vector3.right * LevelScene.LaneWidth, ObstacleManager.DodgeType.kNone);
+		Host.Run (1f, Frame);
+		Assert.Equal (-LevelScene.LaneWidth, t.transform.position.x, 3);
 		Assert.Empty (Host.Errors);
 	}
 }

@@ -100,4 +100,16 @@ public class WinTests : World
 		Assert.False (level.win.scorePanel.activeSelf);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void AnAZWinAfterTheLevelSelectionOpenedOnLAShowsAZsBest ()
+	{
+		LoadMainMenu ();
+		Singleton.Instance.playerDetailsDict ["AZHighScore"] = "1000000";
+		MainMenuScene.Add<LevelSelectionUIManager> ("LevelSelection").ChangeModeType (3);
+		Level level = LevelRun.Load ("AZGamePlay", 1);
+		KillThief (level, 30);
+		Assert.Equal ("1000000", level.win.yourBestText.text);
+		Assert.Empty (Host.Errors);
+	}
 }
