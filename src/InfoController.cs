@@ -41,7 +41,7 @@ public class InfoController : MonoBehaviour
 
         mainMenu.SetActive(true);
         infoContent.transform.localPosition = new Vector3(0, 0, 0);
-        MainMenuUIManager.Instance.infoScreen.SetActive(false);
+        gameObject.SetActive(false);
 
         // The screen is shared between scenes. On the main menu it replays the home screen's
         // return animations; in gameplay it goes back to the pause menu.

@@ -186,6 +186,15 @@ public class OnlineManager : MonoBehaviour
 			if (topScore > 0 && menu.tournamentScoreText != null) {
 				menu.tournamentScoreText.text = topScore.ToString ();
 			}
+			// After the last tournament ran out the countdown stopped on the over message; a new
+			// one has the menu read its end time again (OnEnable) and show the score and timer.
+			if (gameManager.tournamentRemainingSecond > 0 && menu.tournamentOverMessage.activeSelf) {
+				isTimerRunning = false;
+				menu.enabled = false;
+				menu.enabled = true;
+				menu.tournamentOverMessage.SetActive (false);
+				menu.ScoreAndTimer.SetActive (true);
+			}
 			if (!isTimerRunning && menu.gameObject.activeInHierarchy && menu.tournamentText != null && menu.tournamentText.IsActive ()) {
 				isTimerRunning = true;
 				menu.StartCoroutine (menu.UpdateTimer ());

@@ -152,14 +152,14 @@ public class SettingsUIControllerGamePlay : MonoBehaviour {
 	/// </summary>
 	public void MusicButtonClicked () {
 
-		// A missing key is written as "true" here, so the check below treats it as muted and turns
-		// music on.
+		// A missing key is written as "false" (music on), so the check below mutes on the first
+		// press, as in the menu.
 		if ( !PlayerPrefs.HasKey("isMusicSetToMute") )
 			{
 				musicOnImage.SetActive (false);
 				musicOffImage.SetActive (true);
 				musicButtondDisable.SetActive (true);
-				PlayerPrefs.SetString("isMusicSetToMute", "true");
+				PlayerPrefs.SetString("isMusicSetToMute", "false");
 			}
 
 		if ( PlayerPrefs.GetString("isMusicSetToMute") == "true" )
@@ -273,6 +273,7 @@ public class SettingsUIControllerGamePlay : MonoBehaviour {
     {
         // WaitForSeconds counts scaled game time.
         yield return new WaitForSeconds(1f);
+        Destroy(DatabaseManager.Instance.gameObject);
         Application.LoadLevel("MainMenu");
     }
 	public void MusicSelectionPopUpEnable () {

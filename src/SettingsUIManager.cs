@@ -442,8 +442,9 @@ public class SettingsUIManager : MonoBehaviour
     IEnumerator WaitForReload()
     {
         // The MainMenu scene reloads after one second so that it starts again from the cleared
-        // prefs.
+        // prefs; the kept DatabaseManager goes first, so the scene's copy loads them.
         yield return new WaitForSeconds(1f);
+        Destroy(DatabaseManager.Instance.gameObject);
         Application.LoadLevel("MainMenu");
     }
 

@@ -93,4 +93,38 @@ public class PauseTests : World
 		Assert.Equal (1f, Time.timeScale);
 		Assert.Empty (Host.Errors);
 	}
+
+	/// <summary>A level paused, its settings screen opened from the pause screen.</summary>
+	static Level OpenSettings ()
+	{
+		Level level = LevelScene.Load ("GCGamePlay");
+		level.ui.PauseButtonClicked ();
+		Host.Step ();
+		level.pause.SettingsButtonClicked ();
+		return level;
+	}
+
+	[Fact]
+	public void OnAFreshInstallTheFirstMusicPressInALevelMutes ()
+	{
+		Level level = OpenSettings ();
+		SettingsUIControllerGamePlay settings = level.settings.GetComponent<SettingsUIControllerGamePlay> ();
+		settings.MusicButtonClicked ();
+		Assert.Equal ("true", PlayerPrefs.GetString ("isMusicSetToMute"));
+		Assert.True (SoundManeger.Instance.audio.mute);
+		Assert.False (settings.musicOnImage.activeSelf);
+	}
+
+	[Fact]
+	public void InALevelInfoBackClosesTheInfoScreenAndBringsThePauseScreenBack ()
+	{
+		Level level = OpenSettings ();
+		InfoController info = MainMenuScene.Add<InfoController> ("InfoScreen", go => go.GetComponent<InfoController> ().mainMenu = level.settings);
+		Assert.False (level.settings.activeSelf);
+		info.BackButtonClicked ();
+		Host.Run (0.6f, 0.1f);
+		Assert.False (info.gameObject.activeSelf);
+		Assert.True (level.pause.gameObject.activeSelf);
+		Assert.Empty (Host.Errors);
+	}
 }

@@ -54,4 +54,17 @@ public class SettingsTests : World
 		Assert.True (sound.audio.isPlaying);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void ResetDataReloadsTheMenuFromTheClearedPrefs ()
+	{
+		MainMenuUIManager menu = LoadMainMenu ();
+		Singleton.GetInstance ().playerDetailsDict ["Coins"] = "900";
+		OpenSettings (menu).RestData ();
+		Host.Run (1.1f);
+		Assert.NotSame (menu, MainMenuUIManager.Instance);
+		Assert.Equal ("500", Singleton.GetInstance ().playerDetailsDict ["Coins"]);
+		Assert.Equal ("500", LevelRun.Stored ("PlayerGameDetails") ["Coins"]);
+		Assert.Empty (Host.Errors);
+	}
 }

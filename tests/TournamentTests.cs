@@ -139,4 +139,21 @@ public class TournamentTests : World
 		Assert.Contains ("\"TournamentStarted\":true", PlayerPrefs.GetString ("PlayerGameDetails"));
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void ANewTournamentAfterTheLastRanOutStartsTheCountdownAgain ()
+	{
+		GameServer gs = StartServer ();
+		MainMenuUIManager menu = MenuScreens.Load ();
+		gs.StartNewTournament (0);
+		Host.Run (12f, 0.25f);
+		Assert.True (menu.tournamentOverMessage.activeSelf);
+
+		gs.StartNewTournament (3600);
+		Host.Run (10f, 0.25f);
+		Assert.True (menu.ScoreAndTimer.activeSelf);
+		Assert.False (menu.tournamentOverMessage.activeSelf);
+		Assert.StartsWith ("0Day,00:59:", menu.tournamentText.text);
+		Assert.Empty (Host.Errors);
+	}
 }
