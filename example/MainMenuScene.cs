@@ -24,8 +24,7 @@ public static class MainMenuScene
 			m.storeScreen = store.gameObject;
 			store.mainMenuScreen = go;
 			// popups and the tournament's score and timer start hidden, as the scene file saves them
-			foreach (GameObject hidden in new[] { m.tournamentPopUp, m.infoScreen, m.storeScreenPopUp, m.ScoreAndTimer, store.coinsContent })
-				hidden.SetActive (false);
+			Hide (m.tournamentPopUp, m.infoScreen, m.storeScreenPopUp, m.ScoreAndTimer, store.coinsContent);
 		});
 		return menu;
 	}
@@ -43,6 +42,13 @@ public static class MainMenuScene
 			sound.thiefSoundManager = Add<ThiefSoundManager> ("ThiefSoundManager", withSource, true, go.transform);
 			sound.bulletSoundManager.childAudioSource.transform.SetParent (sound.bulletSoundManager.transform, false);
 		});
+	}
+
+	/// <summary>Objects the scene file saves hidden.</summary>
+	public static void Hide (params GameObject[] objects)
+	{
+		foreach (GameObject o in objects)
+			o.SetActive (false);
 	}
 
 	/// <summary>A scene object: created inactive, wired, then turned on as the scene loads it.</summary>

@@ -181,10 +181,10 @@ public static class LevelScene
 			}
 		});
 		// the screens' popups, overlays and the buttons they show, hidden as the scene file saves them
-		Hide (l.lose.saveCheckpointPopUp, l.lose.reviewNPlayPopUp, l.lose.coinsLowPopUp, l.lose.FsharePopUp, l.lose.connectionPopUp, l.lose.loginPopUp, l.lose.saveCheckPointButton, l.lose.rNVButtonEnable);
-		Hide (l.win.highScoreDetails, l.win.nextButtonAnimate, l.win.nextPopup, l.win.message, l.win.titleWinText, l.win.FsharePopUp, l.win.connectionPopUp, l.win.loginPopUp);
-		Hide (l.pause.saveCheckpointPopUp, l.pause.coinsLowPopUp, l.pause.saveCheckPointButton);
-		Hide (l.ui.thiefLeftImage, l.ui.thiefHealthLowIndication, l.ui.homeButtonForTour);
+		MainMenuScene.Hide (l.lose.saveCheckpointPopUp, l.lose.reviewNPlayPopUp, l.lose.coinsLowPopUp, l.lose.FsharePopUp, l.lose.connectionPopUp, l.lose.loginPopUp, l.lose.saveCheckPointButton, l.lose.rNVButtonEnable);
+		MainMenuScene.Hide (l.win.highScoreDetails, l.win.nextButtonAnimate, l.win.nextPopup, l.win.message, l.win.titleWinText, l.win.FsharePopUp, l.win.connectionPopUp, l.win.loginPopUp);
+		MainMenuScene.Hide (l.pause.saveCheckpointPopUp, l.pause.coinsLowPopUp, l.pause.saveCheckPointButton);
+		MainMenuScene.Hide (l.ui.thiefLeftImage, l.ui.thiefHealthLowIndication, l.ui.homeButtonForTour);
 
 		// the pools
 		l.bullets = Add<BulletManager> ("BulletManager", go => {
@@ -224,7 +224,7 @@ public static class LevelScene
 				f.coinTextList.Add (New ("CoinText" + i).AddComponent<Text> ());
 				f.effectTextList.Add (New ("EffectText" + i).AddComponent<Text> ());
 			}
-			f.powerShotEffect.SetActive (false);
+			MainMenuScene.Hide (f.powerShotEffect);
 		});
 
 		// the run's manager, wired to the runner and the thief
@@ -318,12 +318,6 @@ public static class LevelScene
 	}
 
 	static T Screen<T> (string name) where T : Component { return Add<T> (name, null, false); }
-
-	static void Hide (params GameObject[] objects)
-	{
-		foreach (GameObject o in objects)
-			o.SetActive (false);
-	}
 
 	static GameObject New (string name, bool active = false)
 	{

@@ -66,7 +66,7 @@ public class SceneryTests : World
 			return monkey;
 		}).ToArray ();
 		GameObject[] rays = { Obj ("LightRay"), Obj ("LightRay") };
-		System.Array.ForEach (rays, ray => ray.SetActive (false));
+		MainMenuScene.Hide (rays);
 		AzEnvironments env = MainMenuScene.Add<AzEnvironments> ("Section", go => {
 			go.AddComponent<RandomWorld> ();
 			Wiring.Fill (go.GetComponent<RandomWorld> ());

@@ -121,7 +121,6 @@ public class ThiefTests : World
 		Vector3 ahead = t.transform.position + new Vector3 (0, 0, 25);
 		Obstacle (ahead, ObstacleManager.DodgeType.kJump, ObstacleManager.DodgeType.kSlide);
 		Obstacle (ahead - Vector3.right * LevelScene.LaneWidth, ObstacleManager.DodgeType.kNone);
-		// the world's seed makes the blocked right lane the first side lane checked
 		Obstacle (ahead + Vector3.right * LevelScene.LaneWidth, ObstacleManager.DodgeType.kNone);
 		int before = t.animator.triggers.Count;
 		Host.Run (1f, 1f / 60);

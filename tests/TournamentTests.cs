@@ -27,8 +27,7 @@ public static class MenuScreens
 			TournamentPopUpUIManager t = go.GetComponent<TournamentPopUpUIManager> ();
 			t.continueButton.AddComponent<Button> ();
 			t.restartTournamentButton.AddComponent<Button> ();
-			foreach (GameObject hidden in new[] { t.startTournamentButton, t.continueButton, t.restartTournamentButton, t.thiefsText, t.loginPopUp, t.connectionPopUp })
-				hidden.SetActive (false);
+			MainMenuScene.Hide (t.startTournamentButton, t.continueButton, t.restartTournamentButton, t.thiefsText, t.loginPopUp, t.connectionPopUp);
 		}, false).gameObject;
 		menu.loadingScreen = MainMenuScene.Add<LoadingUIManager> ("LoadingScreen", go => go.GetComponent<LoadingUIManager> ().mainMenuScreen = home, false).gameObject;
 		LeaderBoardUIManager board = MainMenuScene.Add<LeaderBoardUIManager> ("LeaderboardScreen", go => {
