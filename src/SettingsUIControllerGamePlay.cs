@@ -271,9 +271,12 @@ public class SettingsUIControllerGamePlay : MonoBehaviour {
 
     IEnumerator WaitForReload()
     {
-        // WaitForSeconds counts scaled game time.
-        yield return new WaitForSeconds(1f);
+        // Real time: the pause holds Time.timeScale at 0.
+        float reloadTime = Time.realtimeSinceStartup + 1f;
+        while (Time.realtimeSinceStartup < reloadTime)
+            yield return 0;
         Destroy(DatabaseManager.Instance.gameObject);
+        Time.timeScale = 1;
         Application.LoadLevel("MainMenu");
     }
 	public void MusicSelectionPopUpEnable () {

@@ -67,4 +67,20 @@ public class SettingsTests : World
 		Assert.Equal ("500", LevelRun.Stored ("PlayerGameDetails") ["Coins"]);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void InAPausedLevelResetDataReloadsTheMenuWithTimeRunning ()
+	{
+		Level level = LevelScene.Load ("LAGamePlay");
+		Singleton.GetInstance ().playerDetailsDict ["Coins"] = "777";
+		level.ui.PauseButtonClicked ();
+		Host.Step ();
+		level.pause.SettingsButtonClicked ();
+		level.settings.GetComponent<SettingsUIControllerGamePlay> ().RestData ();
+		Host.Run (1.1f);
+		Assert.Equal ("MainMenu", Application.loadedLevelName);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal ("500", Singleton.GetInstance ().playerDetailsDict ["Coins"]);
+		Assert.Empty (Host.Errors);
+	}
 }
