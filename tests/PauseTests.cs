@@ -107,7 +107,7 @@ public class PauseTests : World
 	}
 
 	/// <summary>A level paused, its settings screen opened from the pause screen.</summary>
-	static Level OpenSettings ()
+	internal static Level OpenSettings ()
 	{
 		Level level = LevelScene.Load ("GCGamePlay");
 		level.ui.PauseButtonClicked ();

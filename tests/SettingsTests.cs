@@ -71,11 +71,8 @@ public class SettingsTests : World
 	[Fact]
 	public void InAPausedLevelResetDataReloadsTheMenuWithTimeRunning ()
 	{
-		Level level = LevelScene.Load ("LAGamePlay");
+		Level level = PauseTests.OpenSettings ();
 		Singleton.GetInstance ().playerDetailsDict ["Coins"] = "777";
-		level.ui.PauseButtonClicked ();
-		Host.Step ();
-		level.pause.SettingsButtonClicked ();
 		level.settings.GetComponent<SettingsUIControllerGamePlay> ().RestData ();
 		Host.Run (1.1f);
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
