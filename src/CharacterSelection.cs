@@ -304,9 +304,8 @@ public class CharacterSelection : MonoBehaviour
 		
 			PlayerDetails1 ["IsLocked"] = characterLockStatusValue;
 		
-			// The character's "Name" entry is parsed as its 1-based index; it throws if that entry
-			// is not an integer string.
-			int temp=int.Parse(PlayerDetails1 ["Name"].ToString());
+			// The selected character's 1-based index, whatever its "Name" entry holds.
+			int temp=(int)currentSelection+1;
 			
 			CharacterSelecting(temp);
 			// Coins are deducted after the unlock, e.g. 500 coins and cost 300 leaves "200".

@@ -147,7 +147,8 @@ public class LeaderBoardUIManager : MonoBehaviour
     public void LoginPopUpYesClicked()
     {
         OnlineManager.Instance.LoginAndLogout();
-        // The login result arrives later, so WaitToLogin polls for it.
+        // The login result arrives later, so WaitToLogin polls for it, counting from 0 again.
+        attempts = 0;
         StartCoroutine("WaitToLogin");
         loginPopUp.SetActive(false);
     }
@@ -163,8 +164,7 @@ public class LeaderBoardUIManager : MonoBehaviour
 
 
     /// <summary>
-    /// Polls the login state. attempts is never reset, so polling stops for good once the count
-    /// reaches 10 within the object's lifetime.
+    /// Polls the login state, up to 10 times for each accepted login prompt.
     /// </summary>
     IEnumerator WaitToLogin()
     {

@@ -491,7 +491,8 @@ public class PlayerLoseUIManager : MonoBehaviour
 
 		GameplayUIManager.Instance.StartCountDown();
 		PlayerManager.Instance.playerControllerObjRef.ReviveAndPlay();
-		StartCoroutine("AnimateReviveAndPlayPopUpRev");
+		// Run by the gameplay UI, since this screen is turned off below.
+		GameplayUIManager.Instance.StartCoroutine(AnimateReviveAndPlayPopUpRev());
 		reviewNPlayPopUp.SetActive(false);
 		this.gameObject.SetActive(false);
 	}

@@ -9,13 +9,12 @@ public class PushNotification : MonoBehaviour
     Singleton gameManager = Singleton.GetInstance();
 
 	/// <summary>
-	/// Both token lookups run on every platform; the iOS one is limited to IPhonePlayer, while the
-	/// Android Java call is not guarded by platform.
+	/// Both token lookups are asked for; each runs only on its own platform.
 	/// </summary>
 	void Awake()
     {
 		hextokenCall ();
-        getAndroidDeviceId();
+        if (Application.platform == RuntimePlatform.Android) getAndroidDeviceId();
 	}
 
     public void hextokenCall ()

@@ -17,7 +17,7 @@ public class TextPlacer : MonoBehaviour {
 	void Start () 
 	{
 		// Compares the name of Unity's SystemLanguage value. Dictionary keys do not always match
-		// it (Chinese reads "China"), and any unlisted language falls back to English.
+		// it (all three Chinese names read "China"), and any unlisted language falls back to English.
 		language = Application.systemLanguage.ToString();
 		string os = SystemInfo.operatingSystem.ToString();
 
@@ -25,7 +25,7 @@ public class TextPlacer : MonoBehaviour {
 		{
 			gameManager.currentDeviceLanguageDict = (IDictionary)gameManager.localizationMainDict["English"];
 		}
-		else if(language == "Chinese")
+		else if(language == "Chinese" || language == "ChineseSimplified" || language == "ChineseTraditional")
 		{   
 			gameManager.currentDeviceLanguageDict = (IDictionary)gameManager.localizationMainDict["China"];
 		}

@@ -59,11 +59,15 @@ public class TournamentPopUpUIManager : MonoBehaviour {
 		else
 		{
 			// Same tournament: continuing is disabled when it is not allowed or the saved thief
-			// number is above 30.
+			// number is above 30, and enabled again otherwise.
 			if(!showContinue || (int.Parse((string)gameManager.savedGameDetail["ThiefNumberfromPlist"])>30))
 			{
 				restartTournamentButton.GetComponent<Button>().interactable = true;
 				continueButton.GetComponent<Button>().interactable = false;
+			}
+			else
+			{
+				continueButton.GetComponent<Button>().interactable = true;
 			}
 			
 		}
@@ -148,7 +152,9 @@ public class TournamentPopUpUIManager : MonoBehaviour {
 	public void LoginPopUpYesClicked()
 	{
 		OnlineManager.Instance.LoginAndLogout();
-		// Started by name so that LoadingBGCancelClicked can stop it by the same name.
+		// Started by name so that LoadingBGCancelClicked can stop it by the same name; each login
+		// polls up to 10 times.
+		attempt = 0;
 		StartCoroutine("WaitToGetLogin");
 		loginPopUp.SetActive(false);
 	}
@@ -161,7 +167,8 @@ public class TournamentPopUpUIManager : MonoBehaviour {
 
 	/// <summary>
 	/// Each round waits 0.5 s, and another 0.5 s before restarting itself, so checks are about 1 s
-	/// apart. attempt is a field, so the count carries across rounds and polling stops at 10.
+	/// apart. attempt is a field, so the count carries across rounds and polling stops at 10; a
+	/// new login starts it at 0.
 	/// </summary>
 	IEnumerator WaitToGetLogin()
 	{	

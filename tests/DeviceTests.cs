@@ -27,6 +27,12 @@ public class DeviceTests : World
 			OnlineManager.Instance.LoginAndLogout ();
 			Assert.True (Host.RunUntil (() => Singleton.GetInstance ().isLogin, 2f));
 			Assert.Equal ("device-7f3a", server.LastLoginDeviceToken);
+
+			// in the editor no Android id is asked for, so the token stays
+			Host.Platform = RuntimePlatform.WindowsEditor;
+			Host.AndroidDeviceId = null;
+			MainMenuScene.Add<PushNotification> ("PushNotification");
+			Assert.Equal ("device-7f3a", Singleton.GetInstance ().deviceToken);
 			Assert.Empty (Host.Errors);
 		} finally {
 			FB.LogOut ();

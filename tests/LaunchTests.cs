@@ -53,6 +53,10 @@ public class LaunchTests : World
 		Host.Step ();
 		Assert.Equal ("PLAY", de.text);
 		Assert.Equal ("STORE", en.text);
+		Host.Language = SystemLanguage.ChineseSimplified;
+		Text zh = Label ("PLAY");
+		Host.Step ();
+		Assert.Equal ("开始", zh.text);
 		Assert.Empty (Host.Errors);
 	}
 

@@ -52,4 +52,36 @@ public class LeaderboardTests : World
 		Assert.Equal ("2 Player 400", mine.rankText.text + " " + mine.nameText.text + " " + mine.scoreText.text);
 		Assert.Empty (Host.Errors);
 	}
+
+	[Fact]
+	public void ALoginAcceptedAfterAnEarlierOneRanOutOfPollsStillOpensTheBoard ()
+	{
+		GameServer gs = StartServer ();
+		gs.Seed ("12", "Bob", 500);
+		FB.LogOut ();
+		MainMenuUIManager menu = MenuScreens.Load ();
+		LeaderBoardUIManager board = menu.leaderboardScreen.GetComponent<LeaderBoardUIManager> ();
+		FB.LoginAllowed = false;
+		try {
+			// the first sign-in never finishes: ten polls, then back to the menu
+			menu.LeaderBoardsButtonClicked ();
+			Host.Step ();
+			board.LoginPopUpYesClicked ();
+			Host.Run (11f);
+			Assert.False (menu.leaderboardScreen.activeSelf);
+
+			// the second finishes a second later, as the sign-in dialog would
+			menu.LeaderBoardsButtonClicked ();
+			Host.Step ();
+			board.LoginPopUpYesClicked ();
+			Host.Run (1f);
+			FB.LoginAllowed = true;
+			FB.LogInWithReadPermissions ();
+			Assert.True (Host.RunUntil (() => Rows (board).Count == 1, 3f));
+			Assert.True (menu.leaderboardScreen.activeSelf);
+		} finally {
+			FB.LoginAllowed = true;
+		}
+		Assert.Empty (Host.Errors);
+	}
 }

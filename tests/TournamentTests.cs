@@ -108,6 +108,30 @@ public class TournamentTests : World
 	}
 
 	[Fact]
+	public void ALoginAfterAnEarlierOneRanOutOfPollsIsStillNoticed ()
+	{
+		StartServer ();
+		FB.LogOut ();
+		MainMenuUIManager menu = MenuScreens.Load ();
+		TournamentPopUpUIManager popUp = OpenPopUp (menu);
+		FB.LoginAllowed = false;
+		try {
+			popUp.StartTournament ();
+			Host.Step ();
+			popUp.LoginPopUpYesClicked ();
+			Host.Run (11f);
+			popUp.LoginPopUpYesClicked ();
+			Host.Run (1f);
+			FB.LoginAllowed = true;
+			FB.LogInWithReadPermissions ();   // the sign-in dialog finishes late
+			Assert.True (Host.RunUntil (() => menu.loadingScreen.activeSelf, 2f));
+		} finally {
+			FB.LoginAllowed = true;
+		}
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
 	public void AnotherTournamentIdStartsANewTournamentTheSameOneOffersContinue ()
 	{
 		GameServer gs = StartServer ();
@@ -129,6 +153,11 @@ public class TournamentTests : World
 		OpenPopUp (menu);
 		Assert.False (popUp.continueButton.GetComponent<Button> ().interactable);
 		Assert.True (popUp.restartTournamentButton.GetComponent<Button> ().interactable);
+		popUp.CloseButtonClicked ();
+		Host.Run (0.5f);
+		Game.savedGameDetail ["ThiefNumberfromPlist"] = "5";
+		OpenPopUp (menu);
+		Assert.True (popUp.continueButton.GetComponent<Button> ().interactable);
 		popUp.CloseButtonClicked ();
 		Host.Run (0.5f);
 
