@@ -94,9 +94,9 @@ public class CharacterScript : MonoBehaviour {
 
 			totalobj.SetActive(true);
 
-			// localRotation.y is a quaternion component between -1 and 1, so this holds only when
-			// it is exactly 0.
-			if (totalobj.transform.localRotation.y == 180 || totalobj.transform.localRotation.y == -180 || totalobj.transform.localRotation.y == 0){
+			// Only NPCs facing straight along the street walk: a turn of 180 degrees about y has the
+			// quaternion component y at 1 or -1, no turn has it at 0.
+			if (totalobj.transform.localRotation.y == 1 || totalobj.transform.localRotation.y == -1 || totalobj.transform.localRotation.y == 0){
 				totalobj.GetComponent<CharacterMovement>().canwalk = true;
 			}
 			else

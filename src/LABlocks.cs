@@ -85,8 +85,8 @@ public class LABlocks : MonoBehaviour {
 			// One placer every 0.5 s.
 			yield return new WaitForSeconds (0.5f);
 			Transform spawnPoint = ObstacleSpawnPoints[i];				
-			// The int upper bound is exclusive, so with 6 placers indices 0-4 are picked.
-			int randomPlacer = UnityEngine.Random.Range (0, ObstacleManager.Instance.obstaclePlacerArray.Count-1);
+			// The int upper bound is exclusive, so with 6 placers indices 0-5 are picked.
+			int randomPlacer = UnityEngine.Random.Range (0, ObstacleManager.Instance.obstaclePlacerArray.Count);
 			GameObject obstaclePlacer = ObstacleManager.Instance.obstaclePlacerArray [randomPlacer];
 			obstaclePlacer.transform.position = spawnPoint.position;
 			// Uses the block's rotation, not the spawn point's.

@@ -113,7 +113,7 @@ public class ObstaclePlacer : MonoBehaviour {
 					// set position
 					go.transform.position = obstaclePoint.position;
 					// set rotation
-					go.transform.rotation = Quaternion.Euler(obstaclePoint.rotation.x, transform.localEulerAngles.y + 180, obstaclePoint.rotation.z);
+					go.transform.rotation = Quaternion.Euler(obstaclePoint.eulerAngles.x, transform.localEulerAngles.y + 180, obstaclePoint.eulerAngles.z);
 					// show object
 					go.SetActive(true);
 				}
@@ -129,7 +129,7 @@ public class ObstaclePlacer : MonoBehaviour {
 					// set position
 					go.transform.position = obstaclePoint.position;
 					// set rotation
-					go.transform.rotation = Quaternion.Euler(obstaclePoint.rotation.x, transform.localEulerAngles.y + 180, obstaclePoint.rotation.z);
+					go.transform.rotation = Quaternion.Euler(obstaclePoint.eulerAngles.x, transform.localEulerAngles.y + 180, obstaclePoint.eulerAngles.z);
 					// show object
 					go.SetActive(true);
 				}
@@ -146,7 +146,7 @@ public class ObstaclePlacer : MonoBehaviour {
 					// set position
 					go.transform.position = obstaclePoint.position;
 					// set rotation
-					go.transform.rotation = Quaternion.Euler(obstaclePoint.rotation.x, transform.localEulerAngles.y + 180, obstaclePoint.rotation.z);
+					go.transform.rotation = Quaternion.Euler(obstaclePoint.eulerAngles.x, transform.localEulerAngles.y + 180, obstaclePoint.eulerAngles.z);
 					// show object
 					go.SetActive(true);
 				}

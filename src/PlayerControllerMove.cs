@@ -292,14 +292,15 @@ public class PlayerControllerMove : CharacterMainClass
 				bulletFireValue.fillAmount += 1f / currentDurationBulletFire * Time.deltaTime;
 				GameplayUIManager.Instance.reloadBar.fillAmount = bulletFireValue.fillAmount;
 			}
-			// Refills the clip only after FireMagnum has cleared canBulletFire, so a full bar left
-			// over from an earlier reload cannot refill a clip that was never emptied.
+			// Refills the clip only after FireMagnum has cleared canBulletFire, and empties the bar,
+			// so the next empty clip waits for a whole reload again.
 			if (bulletFireValue.fillAmount >= 1f && !canBulletFire)
 			{
 				GameplayUIManager.Instance.reloadingText.SetActive(false);
 				GameplayUIManager.Instance.fireText.SetActive(true);
 				ammoCount = FetchPowerUpValues("AmmoBox", "ClipCapacity");
 				GameplayUIManager.Instance.reloadBar.fillAmount = 0f;
+				bulletFireValue.fillAmount = 0f;
 				GameplayUIManager.Instance.bulletsText.text = ammoCount.ToString();
 				canBulletFire = true;
 				isBulletFire = false;
@@ -518,6 +519,8 @@ public class PlayerControllerMove : CharacterMainClass
 		magnateGrabEffect.SetActive(false);
 		bazookaGrabEffect.SetActive(false);
 		DisableInvisibleMode();
+		// The revive's invisibility ends here, so its delayed end cannot stop the next timer.
+		CancelInvoke("DisableInvisibleMode");
 		DisableMagnetMode();
 		fireBallRightHand.SetActive(false);
 		fireBallLeftHand.SetActive(false);

@@ -35,9 +35,11 @@ public class RainEffect : MonoBehaviour
 
 	public void StartRain(bool _startRain)
 	{
+		// A request replaces any pending one, and a stop cancels it.
+		StopCoroutine("StartRainInSomeSec");
 		if(_startRain)
 		{
-			StartCoroutine(StartRainInSomeSec());
+			StartCoroutine("StartRainInSomeSec");
 		}
 		else
 		{

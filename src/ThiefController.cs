@@ -75,6 +75,7 @@ public class ThiefController : CharacterMainClass
 		isThiefDead = false;
 		shouldStartRun = false;
 		coinCounter = 0;
+		isDelayOverForShoot = false;
 		currentLaneNumber = 2;
 		laneToCheck = currentLaneNumber;
 		// Paired with the unsubscribe in OnDisable so a pooled, re-enabled object never ends up

@@ -18,8 +18,7 @@ public class ThiefRay : MonoBehaviour {
 		if (Physics.Raycast(rayRight,out hit, 5f ,layerMaskForward)) {  
 			PlayerManager.Instance.playerControllerObjRef.KeepThiefOnTrack();
 		}
-		// Both rays start at rightRayObject; only the direction comes from leftRayObject.
-		Ray rayLeft = new Ray (rightRayObject.position, leftRayObject.forward);
+		Ray rayLeft = new Ray (leftRayObject.position, leftRayObject.forward);
 		if (Physics.Raycast(rayLeft,out hit, 5f,layerMaskForward)) {  
 			PlayerManager.Instance.playerControllerObjRef.KeepThiefOnTrack();
 		}

@@ -87,10 +87,10 @@ public class VehicleMovement : ObstacleMainClass {
 
 			RaycastHit longDistanceHit;
 			// Distant detection (270 units) starts a slow creep and, for animals, the run
-			// animation, once per activation.
+			// animation, once per activation and never for a dead animal.
 			if (Physics.Raycast(rayPoint.position, -rayPoint.forward, out longDistanceHit, 270, layerMask)) 
 			{
-				if (!(shouldStartSlowMovement))
+				if (!(shouldStartSlowMovement) && !animalDied)
 				{
 					if(longDistanceHit.transform.name.Equals("MoveCar"))
 					{
@@ -107,7 +107,7 @@ public class VehicleMovement : ObstacleMainClass {
 			// base class's 100 s one.
 			if (Physics.Raycast(rayPoint.position, -rayPoint.forward, out hit, rayDetection, layerMask)) 
 			{
-				if (!(shouldStartMovement))
+				if (!(shouldStartMovement) && !animalDied)
 				{
 					if(hit.transform.name.Equals("MoveCar"))
 					{

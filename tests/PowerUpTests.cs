@@ -68,6 +68,25 @@ public class PowerUpTests : World
 	}
 
 	[Fact]
+	public void AMagnetPickedUpJustAfterAReviveStillEndsAfterItsDuration ()
+	{
+		Level level = LevelRun.Load ("LAGamePlay", 1);
+		LevelRun.Hit (level, "BackDieObstacles");
+		Host.Run (1.1f, 0.1f);
+		level.lose.ReviveAndPlayYes ();
+		Host.Run (3f, 0.1f);
+		Assert.True (level.runner.isInvisibleMode);
+
+		GameObject magnet = level.powerUps.GetPowerUp (PowerUpManager.PowerUpType.Magnet);
+		magnet.SetActive (true);
+		level.runner.SendMessage ("OnTriggerEnter", magnet.collider);
+		Assert.True (level.runner.magentCollecter.activeSelf);
+		Host.Run (11f, 0.1f);
+		Assert.False (level.runner.magentCollecter.activeSelf);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
 	public void PlacerPutsPickupsOnItsShareOfPointsInLanesPlusAmmoWhenTheClipRunsLow ()
 	{
 		Level level = LoadLevel ();

@@ -103,6 +103,31 @@ public class SceneryTests : World
 	}
 
 	[Fact]
+	public void NpcsFacingAlongTheStreetWalkAndTheOthersStand ()
+	{
+		List<Transform> spawns = new[] { 0f, 180f, 90f }.Select (y => {
+			Transform t = Obj ("Spawn").transform;
+			t.eulerAngles = new Vector3 (0, y, 0);
+			return t;
+		}).ToList ();
+		CharacterMovement[] people = Enumerable.Range (0, 3).Select (i => {
+			GameObject person = Obj ("City@Person@V01");
+			person.AddComponent<Animation> ();
+			return person.AddComponent<CharacterMovement> ();
+		}).ToArray ();
+		MainMenuScene.Add<CharacterScript> ("NPCs", go => {
+			go.transform.parent = Obj ("Los_Angeles_C_Mdl").transform;
+			CharacterScript c = go.GetComponent<CharacterScript> ();
+			c.ObjList = people.Select (p => p.gameObject).ToList ();
+			c.NPCspawns1 = c.NPCspawns2 = spawns;
+		});
+		Host.Run (0.7f);
+		Assert.Equal (new[] { true, true, false }, people.Select (p => p.canwalk));
+		Assert.Equal ("Walk@V01", people [1].animation.lastPlayed);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
 	public void TheCameraSwaysWithinItsShakeAmountAndDipsByThreeOnS ()
 	{
 		CameraWobble wobble = MainMenuScene.Add<CameraWobble> ("Main Camera", go => {

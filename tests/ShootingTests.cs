@@ -8,12 +8,12 @@ public class ShootingTests : World
 
 	/// <summary>
 	/// The GC level with the thief running ahead. Scene wiring LevelScene leaves out: the runner's
-	/// reload image is the HUD's reload bar, the reloading text starts hidden, the reload has a clip.
+	/// reload image starts empty, the reloading text starts hidden, the reload has a clip.
 	/// </summary>
 	static Level Load ()
 	{
 		Level l = LevelScene.Load ("GCGamePlay", 1.2f, 1, b => {
-			b.runner.bulletFireValue = b.ui.reloadBar;
+			b.runner.bulletFireValue.fillAmount = 0f;
 			b.ui.reloadingText.SetActive (false);
 		});
 		SoundManeger.Instance.bulletSoundManager.reloadSound = new AudioClip ("reload");
@@ -75,6 +75,12 @@ public class ShootingTests : World
 		Assert.Equal (0f, l.ui.reloadBar.fillAmount);
 		l.ui.FireButtonClick ();
 		Assert.Equal ("5", l.ui.bulletsText.text);
+
+		// the second empty clip waits for a whole reload too
+		for (int i = 0; i < 5; i++)
+			l.ui.FireButtonClick ();
+		Host.Run (1f, 0.1f);
+		Assert.Equal ("0", l.ui.bulletsText.text);
 		Assert.Empty (Host.Errors);
 	}
 

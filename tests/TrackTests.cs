@@ -117,6 +117,14 @@ public class TrackTests : World
 		car.transform.position = bus.transform.position - new Vector3 (0, 0, 50);
 		Host.Run (1f);
 		Assert.InRange (bus.transform.position.z - 300 - crept, 40f, 60f);
+
+		// shot dead with the car still close behind: it stays where it fell
+		vehicle.ChildCollider = Solid ("Body", new Vector3 (0, 50, 0), Vector3.one).GetComponent<BoxCollider> ();
+		car.transform.position = bus.transform.position - new Vector3 (0, 0, 50);
+		vehicle.isAnimalDead ();
+		float fell = bus.transform.position.z;
+		Host.Run (0.5f);
+		Assert.Equal (fell, bus.transform.position.z);
 		Assert.True (bus.activeSelf);
 		Host.Run (3.1f);
 		Assert.False (bus.activeSelf);
