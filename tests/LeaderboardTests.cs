@@ -62,26 +62,22 @@ public class LeaderboardTests : World
 		MainMenuUIManager menu = MenuScreens.Load ();
 		LeaderBoardUIManager board = menu.leaderboardScreen.GetComponent<LeaderBoardUIManager> ();
 		FB.LoginAllowed = false;
-		try {
-			// the first sign-in never finishes: ten polls, then back to the menu
-			menu.LeaderBoardsButtonClicked ();
-			Host.Step ();
-			board.LoginPopUpYesClicked ();
-			Host.Run (11f);
-			Assert.False (menu.leaderboardScreen.activeSelf);
+		// the first sign-in never finishes: ten polls, then back to the menu
+		menu.LeaderBoardsButtonClicked ();
+		Host.Step ();
+		board.LoginPopUpYesClicked ();
+		Host.Run (11f);
+		Assert.False (menu.leaderboardScreen.activeSelf);
 
-			// the second finishes a second later, as the sign-in dialog would
-			menu.LeaderBoardsButtonClicked ();
-			Host.Step ();
-			board.LoginPopUpYesClicked ();
-			Host.Run (1f);
-			FB.LoginAllowed = true;
-			FB.LogInWithReadPermissions ();
-			Assert.True (Host.RunUntil (() => Rows (board).Count == 1, 3f));
-			Assert.True (menu.leaderboardScreen.activeSelf);
-		} finally {
-			FB.LoginAllowed = true;
-		}
+		// the second finishes a second later, as the sign-in dialog would
+		menu.LeaderBoardsButtonClicked ();
+		Host.Step ();
+		board.LoginPopUpYesClicked ();
+		Host.Run (1f);
+		FB.LoginAllowed = true;
+		FB.LogInWithReadPermissions ();
+		Assert.True (Host.RunUntil (() => Rows (board).Count == 1, 3f));
+		Assert.True (menu.leaderboardScreen.activeSelf);
 		Assert.Empty (Host.Errors);
 	}
 }

@@ -115,19 +115,15 @@ public class TournamentTests : World
 		MainMenuUIManager menu = MenuScreens.Load ();
 		TournamentPopUpUIManager popUp = OpenPopUp (menu);
 		FB.LoginAllowed = false;
-		try {
-			popUp.StartTournament ();
-			Host.Step ();
-			popUp.LoginPopUpYesClicked ();
-			Host.Run (11f);
-			popUp.LoginPopUpYesClicked ();
-			Host.Run (1f);
-			FB.LoginAllowed = true;
-			FB.LogInWithReadPermissions ();   // the sign-in dialog finishes late
-			Assert.True (Host.RunUntil (() => menu.loadingScreen.activeSelf, 2f));
-		} finally {
-			FB.LoginAllowed = true;
-		}
+		popUp.StartTournament ();
+		Host.Step ();
+		popUp.LoginPopUpYesClicked ();
+		Host.Run (11f);
+		popUp.LoginPopUpYesClicked ();
+		Host.Run (1f);
+		FB.LoginAllowed = true;
+		FB.LogInWithReadPermissions ();   // the sign-in dialog finishes late
+		Assert.True (Host.RunUntil (() => menu.loadingScreen.activeSelf, 2f));
 		Assert.Empty (Host.Errors);
 	}
 

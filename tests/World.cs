@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Each test starts a fresh engine world on a fresh prefs folder, with a fresh Singleton and the
 /// connection check sent to a closed local port (offline) unless the test starts a server, and
-/// signed out.
+/// signed out with sign-in allowed.
 /// </summary>
 public abstract class World : IDisposable
 {
@@ -21,6 +21,7 @@ public abstract class World : IDisposable
 		Host.Reset ();
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:9/");
 		Facebook.Unity.FB.LogOut ();
+		Facebook.Unity.FB.LoginAllowed = true;
 		Facebook.Unity.FB.Feeds.Clear ();
 	}
 
