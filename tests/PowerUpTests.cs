@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 16: power-ups and coins, in a loaded level with the thief held back.</summary>
+/// <summary>Power-ups and coins, in a loaded level with the thief held back.</summary>
 public class PowerUpTests : World
 {
 	/// <summary>GCGamePlay with the thief turned off, so that only the test's coins are counted.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 14: the fire button, the shot events of the runner's and the thief's shoot clips, the bullets.</summary>
+/// <summary>The fire button, the shot events of the runner's and the thief's shoot clips, the bullets.</summary>
 public class ShootingTests : World
 {
 	const float Frame = 1f / 30f;

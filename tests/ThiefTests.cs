@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 15: the thief's loop: start on sight, distance keeping, dodging, coin drops.</summary>
+/// <summary>The thief's loop: start on sight, distance keeping, dodging, coin drops.</summary>
 public class ThiefTests : World
 {
 	const float Frame = 1f / 30f;

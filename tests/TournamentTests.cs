@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The MainMenu scene of the example plus the screens the tournament and leaderboard jobs open, wired
+/// The MainMenu scene of the example plus the screens that the tournament and leaderboard buttons open, wired
 /// as the editor would: tournament popup, loading screen, leaderboard (with its my-rank popup and the
 /// row prefab), info screen, and Resolution handing its canvases to OnlineManager.
 /// </summary>

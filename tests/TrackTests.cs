@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 17: the endless track and its obstacles, on small hand-built pieces.</summary>
+/// <summary>The endless track and its obstacles, on small hand-built pieces.</summary>
 public class TrackTests : World
 {
 	/// <summary>An inactive scene object at a point; the caller wires it and turns it on.</summary>
