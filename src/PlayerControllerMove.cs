@@ -204,7 +204,7 @@ public class PlayerControllerMove : CharacterMainClass
 		speedMove = PlayerManager.Instance.speed;
 		_powerUpCurrentState = PowerUpType.None;
 		StartCoroutine(ReducePowerUpTimer());
-		yPos = base.transform.position.y;
+		yPos = transform.position.y;
 	}
 
 	public override void Start()
@@ -259,10 +259,9 @@ public class PlayerControllerMove : CharacterMainClass
 
 	public float GetHealthValue(string powerupName, int levelNumber)
 	{
-		IDictionary iDictionary = (IDictionary)gameManager.powerupDetailsDict[powerupName];
-		IDictionary iDictionary2 = (IDictionary)iDictionary["Level" + levelNumber];
-		string s = (string)iDictionary2["Value"];
-		return float.Parse(s);
+		IDictionary powerupDetails = (IDictionary)gameManager.powerupDetailsDict[powerupName];
+		IDictionary levelDetails = (IDictionary)powerupDetails["Level" + levelNumber];
+		return float.Parse((string)levelDetails["Value"]);
 	}
 
 	private IEnumerator ReducePowerUpTimer()
@@ -284,7 +283,7 @@ public class PlayerControllerMove : CharacterMainClass
 				powerUpState = currentState;
 				isBazooka = false;
 			}
-			if (isBulletFire && ammoCount == 0 && isBulletFire)
+			if (isBulletFire && ammoCount == 0)
 			{
 				// Fills the reload bar from 0 to 1 over currentDurationBulletFire seconds, only
 				// while the clip is empty. With a 2 second reload and 60 frames per second, each
@@ -367,7 +366,7 @@ public class PlayerControllerMove : CharacterMainClass
 			{
 				if (isInvisibleMode)
 				{
-					Physics.IgnoreCollision(hitInfo.collider, base.collider);
+					Physics.IgnoreCollision(hitInfo.collider, collider);
 				}
 				else if (!PlayerManager.Instance.isDead)
 				{
@@ -573,9 +572,9 @@ public class PlayerControllerMove : CharacterMainClass
 		thiefPartical.SetActive(true);
 		// Layer 18 is the same layer used by invisibility and death; it is set again after the
 		// wait so that a change made during that second does not stay.
-		base.gameObject.layer = 18;
+		gameObject.layer = 18;
 		yield return new WaitForSeconds(1f);
-		base.gameObject.layer = 18;
+		gameObject.layer = 18;
 		// With no thief still active the run ends at once under a frozen timescale; otherwise
 		// pausing is left to the game manager flag.
 		if (!PlayerManager.Instance.thief.activeInHierarchy)
@@ -595,7 +594,7 @@ public class PlayerControllerMove : CharacterMainClass
 		{
 			if (isInvisibleMode)
 			{
-				Physics.IgnoreCollision(hit.collider, base.collider);
+				Physics.IgnoreCollision(hit.collider, collider);
 				return;
 			}
 			hit.gameObject.collider.enabled = false;
@@ -608,7 +607,7 @@ public class PlayerControllerMove : CharacterMainClass
 		{
 			if (isInvisibleMode)
 			{
-				Physics.IgnoreCollision(hit.collider, base.collider);
+				Physics.IgnoreCollision(hit.collider, collider);
 				return;
 			}
 			hit.gameObject.collider.enabled = false;
@@ -647,11 +646,11 @@ public class PlayerControllerMove : CharacterMainClass
 		QualitySettings.shadowDistance = 40f;
 		if (!isRagDoll)
 		{
-			Vector3 position = base.transform.position;
+			Vector3 position = transform.position;
 			// Time.time is used as the lerp factor and Lerp clamps it to 1, so after the first
 			// second of play this snaps the runner straight to the height recorded in OnEnable.
 			position.y = Mathf.Lerp(position.y, yPos, Time.time);
-			base.transform.position = position;
+			transform.position = position;
 		}
 		PlayerManager.Instance.currentThiefObjRef.shouldCheckForObstacle = false;
 		PlayerManager.Instance.isDead = true;
@@ -666,7 +665,7 @@ public class PlayerControllerMove : CharacterMainClass
 		Rest();
 		shouldRestrictSideMovement = false;
 		PlayerBazookaMesh.enabled = false;
-		base.gameObject.layer = 18;
+		gameObject.layer = 18;
 		// The speed is kept so StartRunning can restore it after a revive.
 		preLastSpeed = speedMove;
 		speedMove = 0f;
@@ -685,7 +684,7 @@ public class PlayerControllerMove : CharacterMainClass
 		else
 		{
 			isFallingDown = true;
-			playerPrePostion = base.transform.position;
+			playerPrePostion = transform.position;
 			SoundManeger.Instance.playerSoundManager.PlaySound("fallingSound");
 		}
 		PlayerMeshGun.sharedMaterial.shader = gunShader;
@@ -729,25 +728,24 @@ public class PlayerControllerMove : CharacterMainClass
 		{
 			if (PlayerManager.Instance.thiefLane == 1)
 			{
-				base.transform.position = playerRightSpwn.position;
+				transform.position = playerRightSpwn.position;
 				playerMoveCount = 1;
 			}
 			else if (PlayerManager.Instance.thiefLane == 2)
 			{
-				base.transform.position = playerLeftSpwn.position;
+				transform.position = playerLeftSpwn.position;
 				playerMoveCount = -1;
 			}
 			else
 			{
-				int num = UnityEngine.Random.Range(0, 2);
-				if (num == 1)
+				if (UnityEngine.Random.Range(0, 2) == 1)
 				{
 					playerMoveCount = -1;
-					base.transform.position = playerLeftSpwn.position;
+					transform.position = playerLeftSpwn.position;
 				}
 				else
 				{
-					base.transform.position = playerRightSpwn.position;
+					transform.position = playerRightSpwn.position;
 					playerMoveCount = 1;
 				}
 			}
@@ -756,7 +754,7 @@ public class PlayerControllerMove : CharacterMainClass
 		{
 			CameraController.Instance.Idle();
 			isFallingDown = false;
-			base.transform.position = playerPrePostion;
+			transform.position = playerPrePostion;
 		}
 		// The thief is halted while the runner restarts, and its speed is given back in
 		// StartRunning. This only happens if the thief has not changed since the death; otherwise
@@ -792,9 +790,9 @@ public class PlayerControllerMove : CharacterMainClass
 		TouchController.Instance.isInputsDisabled = false;
 		speedMove = preLastSpeed;
 		currentState = CharacterState.Running;
-		pivot.parent = base.transform;
-		pivot.transform.position = base.transform.position;
-		pivot.transform.rotation = base.transform.rotation;
+		pivot.parent = transform;
+		pivot.transform.position = transform.position;
+		pivot.transform.rotation = transform.rotation;
 	}
 
 	/// <summary>
@@ -806,28 +804,28 @@ public class PlayerControllerMove : CharacterMainClass
 	{
 		if (!PlayerManager.Instance.currentThiefObjRef.isThiefMovinOnCurve)
 		{
-			Transform transform = PlayerManager.Instance.currentThiefObjRef.transform;
-			Vector3 vector = transform.transform.position;
-			Vector3 vector2 = base.transform.position;
-			if (transform.transform.forward == Vector3.right)
+			Transform thiefTransform = PlayerManager.Instance.currentThiefObjRef.transform;
+			Vector3 thiefPosition = thiefTransform.position;
+			Vector3 playerPosition = transform.position;
+			if (thiefTransform.forward == Vector3.right)
 			{
-				PlaceThief(vector, true);
-				PlacePlayer(vector2, true);
+				PlaceThief(thiefPosition, true);
+				PlacePlayer(playerPosition, true);
 			}
-			if (transform.transform.forward == Vector3.left)
+			if (thiefTransform.forward == Vector3.left)
 			{
-				PlaceThief(vector, true);
-				PlacePlayer(vector2, true);
+				PlaceThief(thiefPosition, true);
+				PlacePlayer(playerPosition, true);
 			}
-			if (transform.transform.forward == Vector3.forward)
+			if (thiefTransform.forward == Vector3.forward)
 			{
-				PlaceThief(vector, false);
-				PlacePlayer(vector2, false);
+				PlaceThief(thiefPosition, false);
+				PlacePlayer(playerPosition, false);
 			}
-			if (transform.transform.forward == Vector3.back)
+			if (thiefTransform.forward == Vector3.back)
 			{
-				PlaceThief(vector, false);
-				PlacePlayer(vector2, false);
+				PlaceThief(thiefPosition, false);
+				PlacePlayer(playerPosition, false);
 			}
 		}
 	}
@@ -836,84 +834,84 @@ public class PlayerControllerMove : CharacterMainClass
 	/// laneToCheck values 1 to 3 map to the three lane midpoints. Any other value leaves the
 	/// position unchanged, but it is still written back.
 	/// </summary>
-	private void PlaceThief(Vector3 temp, bool isZ)
+	private void PlaceThief(Vector3 position, bool isZ)
 	{
 		if (isZ)
 		{
 			if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 1)
 			{
 				PlayerManager.Instance.currentThiefObjRef.laneToCheck = 1;
-				temp.z = midPointLane1.position.z;
+				position.z = midPointLane1.position.z;
 			}
 			else if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 2)
 			{
 				PlayerManager.Instance.currentThiefObjRef.laneToCheck = 2;
-				temp.z = midPointLane2.position.z;
+				position.z = midPointLane2.position.z;
 			}
 			else if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 3)
 			{
 				PlayerManager.Instance.currentThiefObjRef.laneToCheck = 3;
-				temp.z = midPointLane3.position.z;
+				position.z = midPointLane3.position.z;
 			}
 		}
 		else if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 1)
 		{
 			PlayerManager.Instance.currentThiefObjRef.laneToCheck = 1;
-			temp.x = midPointLane1.position.x;
+			position.x = midPointLane1.position.x;
 		}
 		else if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 2)
 		{
 			PlayerManager.Instance.currentThiefObjRef.laneToCheck = 2;
-			temp.x = midPointLane2.position.x;
+			position.x = midPointLane2.position.x;
 		}
 		else if (PlayerManager.Instance.currentThiefObjRef.laneToCheck == 3)
 		{
 			PlayerManager.Instance.currentThiefObjRef.laneToCheck = 3;
-			temp.x = midPointLane3.position.x;
+			position.x = midPointLane3.position.x;
 		}
-		PlayerManager.Instance.thief.transform.position = temp;
+		PlayerManager.Instance.thief.transform.position = position;
 	}
 
 	/// <summary>
 	/// playerMoveCount values -1, 0 and 1 map to lanes 1, 2 and 3. Any other value leaves the
 	/// runner where it is.
 	/// </summary>
-	private void PlacePlayer(Vector3 temp, bool isZ)
+	private void PlacePlayer(Vector3 position, bool isZ)
 	{
 		if (isZ)
 		{
 			if (playerMoveCount == -1)
 			{
 				playerMoveCount = -1;
-				temp.z = midPointLane1.position.z;
+				position.z = midPointLane1.position.z;
 			}
 			else if (playerMoveCount == 0)
 			{
 				playerMoveCount = 0;
-				temp.z = midPointLane2.position.z;
+				position.z = midPointLane2.position.z;
 			}
 			else if (playerMoveCount == 1)
 			{
 				playerMoveCount = 1;
-				temp.z = midPointLane3.position.z;
+				position.z = midPointLane3.position.z;
 			}
 		}
 		else if (playerMoveCount == -1)
 		{
 			playerMoveCount = -1;
-			temp.x = midPointLane1.position.x;
+			position.x = midPointLane1.position.x;
 		}
 		else if (playerMoveCount == 0)
 		{
 			playerMoveCount = 0;
-			temp.x = midPointLane2.position.x;
+			position.x = midPointLane2.position.x;
 		}
 		else if (playerMoveCount == 1)
 		{
 			playerMoveCount = 1;
-			temp.x = midPointLane3.position.x;
+			position.x = midPointLane3.position.x;
 		}
-		base.transform.position = temp;
+		transform.position = position;
 	}
 
 	/// <summary>
@@ -998,18 +996,16 @@ public class PlayerControllerMove : CharacterMainClass
 	/// </summary>
 	public int FetchPowerUpValues(string powerName, string keyString)
 	{
-		IDictionary iDictionary = (IDictionary)gameManager.playerDetailsDict["Upgrades"];
-		int levelNumber = int.Parse((string)iDictionary[powerName]);
-		int clipValue = GetClipValue(powerName, levelNumber, keyString);
-		return clipValue;
+		IDictionary upgrades = (IDictionary)gameManager.playerDetailsDict["Upgrades"];
+		int levelNumber = int.Parse((string)upgrades[powerName]);
+		return GetClipValue(powerName, levelNumber, keyString);
 	}
 
 	public int GetClipValue(string powerupName, int levelNumber, string key)
 	{
-		IDictionary iDictionary = (IDictionary)gameManager.powerupDetailsDict[powerupName];
-		IDictionary iDictionary2 = (IDictionary)iDictionary["Level" + levelNumber];
-		string s = (string)iDictionary2[key];
-		return int.Parse(s);
+		IDictionary powerupDetails = (IDictionary)gameManager.powerupDetailsDict[powerupName];
+		IDictionary levelDetails = (IDictionary)powerupDetails["Level" + levelNumber];
+		return int.Parse((string)levelDetails[key]);
 	}
 
 	/// <summary>
@@ -1020,7 +1016,7 @@ public class PlayerControllerMove : CharacterMainClass
 		stopTimer = true;
 		invisibleGrabEffect.SetActive(false);
 		powerUpTimer.fillAmount = 0f;
-		base.gameObject.layer = 8;
+		gameObject.layer = 8;
 		isInvisibleMode = false;
 		PlayerMeshGun.sharedMaterial.shader = gunShader;
 		PlayerMesh.sharedMaterial.shader = preShader;
@@ -1046,7 +1042,7 @@ public class PlayerControllerMove : CharacterMainClass
 	{
 		PlayerMesh.sharedMaterial.shader = UnlitTranspers;
 		PlayerMeshGun.sharedMaterial.shader = UnlitTranspers;
-		base.gameObject.layer = 18;
+		gameObject.layer = 18;
 		isInvisibleMode = true;
 		PlayerMesh.sharedMaterial.mainTexture = PlayerInvisibleModeTexture;
 		PlayerMeshGun.sharedMaterial.mainTexture = PlayerInvisibleModeTexture;
@@ -1058,7 +1054,7 @@ public class PlayerControllerMove : CharacterMainClass
 	/// </summary>
 	private void PlayerBlink(Renderer _playerMesh, Renderer _gunMesh, Renderer _bazookaMesh)
 	{
-		if ((double)Time.time > blinkTimer)
+		if (Time.time > blinkTimer)
 		{
 			blinkTimer = Time.time + 0.02f;
 			onoffMesh = !onoffMesh;
@@ -1088,9 +1084,9 @@ public class PlayerControllerMove : CharacterMainClass
 		if (bullet != null)
 		{
 			Vector3 position = FirePoint.position;
-			position += base.transform.forward * 5f;
+			position += transform.forward * 5f;
 			bullet.transform.position = position;
-			bullet.transform.rotation = base.transform.rotation;
+			bullet.transform.rotation = transform.rotation;
 			bullet.SetActive(true);
 		}
 		stopTimer = true;
@@ -1106,9 +1102,9 @@ public class PlayerControllerMove : CharacterMainClass
 		if (bullet != null)
 		{
 			Vector3 position = BazookaPoint.position;
-			position += base.transform.forward * 5f;
+			position += transform.forward * 5f;
 			bullet.transform.position = position;
-			bullet.transform.rotation = base.transform.rotation;
+			bullet.transform.rotation = transform.rotation;
 			bullet.SetActive(true);
 		}
 		stopTimer = true;
@@ -1122,14 +1118,14 @@ public class PlayerControllerMove : CharacterMainClass
 		if (bullet != null)
 		{
 			Vector3 position = GunPoint.position;
-			position += base.transform.forward * 5f;
+			position += transform.forward * 5f;
 			// The shot is dropped by one unit unless side movement is restricted.
 			if (!shouldRestrictSideMovement)
 			{
-				position -= base.transform.up * 1f;
+				position -= transform.up * 1f;
 			}
 			bullet.transform.position = position;
-			bullet.transform.rotation = base.transform.rotation;
+			bullet.transform.rotation = transform.rotation;
 			bullet.SetActive(true);
 		}
 	}
