@@ -21,8 +21,8 @@ public class AzEnvironments : MonoBehaviour
 	{
 		if  (monkeyPoints!=null)
 		{
-			foreach (Transform monkeyPoints in monkeyPoints) {
-				monkeyPoints.gameObject.SetActive (false);
+			foreach (Transform monkeyPoint in monkeyPoints) {
+				monkeyPoint.gameObject.SetActive (false);
 			}
 		
 			foreach (GameObject monkey in monkeys) {
@@ -32,8 +32,8 @@ public class AzEnvironments : MonoBehaviour
 
 		if  (lightRayPoints!=null)
 		{
-			foreach (Transform lightRayPoints in lightRayPoints) {
-				lightRayPoints.gameObject.SetActive (false);
+			foreach (Transform lightRayPoint in lightRayPoints) {
+				lightRayPoint.gameObject.SetActive (false);
 			}
 
 

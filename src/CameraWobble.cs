@@ -12,7 +12,7 @@ public class CameraWobble : MonoBehaviour {
 	public float _speed;
 
 
-	private Transform temp;
+	private Transform cameraTransform;
 	Quaternion _rotation;
 	Vector3 _pos;
 	bool wobbling;
@@ -20,7 +20,7 @@ public class CameraWobble : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		wobbling =true;
-		temp =transform;
+		cameraTransform =transform;
 		_rotation = transform.localRotation;
 		_pos = transform.localPosition;
 	
@@ -38,10 +38,10 @@ public class CameraWobble : MonoBehaviour {
 			SideJumpright();
 			// Snaps the roll back to the angle captured in Start before the queued tweens run, so
 			// tilts do not build on each other.
-			temp.localRotation = _rotation;
+			cameraTransform.localRotation = _rotation;
 		}else if (Input.GetKeyDown(KeyCode.A)) {
 			SideJumpleft();
-			temp.localRotation = _rotation;
+			cameraTransform.localRotation = _rotation;
 		}else if (Input.GetKeyDown(KeyCode.S)) {
 			slidingCam();
 		}else if (Input.GetKeyDown(KeyCode.W)) {
@@ -75,7 +75,7 @@ public class CameraWobble : MonoBehaviour {
 		iTween.MoveBy(gameObject, iTween.Hash("y", 3f, "easetype", "easeOutSine", "looptype", "none", "delay", 1.2f, "speed", 10f));
 		// Resets to the start position at once; the dip and rise tweens begin from here on later
 		// frames.
-		temp.localPosition = _pos;
+		cameraTransform.localPosition = _pos;
 		wobbling = true;
 	}
 	void jumpCam(){
@@ -83,7 +83,7 @@ public class CameraWobble : MonoBehaviour {
 		iTween.Stop ();
 		iTween.MoveBy(gameObject, iTween.Hash("y", 1f, "easetype", "easeInSine", "looptype", "none", "time", 1f, "speed", 10f));
 		iTween.MoveBy(gameObject, iTween.Hash("y", -1f, "easetype", "easeOutSine", "looptype", "none", "delay", 1f, "speed", 10f));
-		temp.localPosition = _pos;
+		cameraTransform.localPosition = _pos;
 		wobbling = true;
 	}
 

@@ -71,14 +71,14 @@ public class CharacterSelection : MonoBehaviour
 		// was hidden are shown.
 		playerCoins = GetCoins("Coins");
 		coins.text = playerCoins.ToString ();
-		string saveBank = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["TwitterFollowCoins"]);
+		string twitterFollowRewarded = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["TwitterFollowCoins"]);
 		// Reward flags are compared with the exact strings "true"/"false", so any other spelling
 		// counts as not rewarded.
-		if (saveBank == "true") {
+		if (twitterFollowRewarded == "true") {
 			fbText.text=" ";
 		}
-		string savebank= string.Format ("{0}", Singleton.Instance.playerDetailsDict ["FbLikeCoins"]);
-		if (savebank=="true") {
+		string fbLikeRewarded= string.Format ("{0}", Singleton.Instance.playerDetailsDict ["FbLikeCoins"]);
+		if (fbLikeRewarded=="true") {
 			twitterText.text=" ";
 		}
 	}
@@ -305,9 +305,9 @@ public class CharacterSelection : MonoBehaviour
 			PlayerDetails1 ["IsLocked"] = characterLockStatusValue;
 		
 			// The selected character's 1-based index, whatever its "Name" entry holds.
-			int temp=(int)currentSelection+1;
+			int characterNumber=(int)currentSelection+1;
 			
-			CharacterSelecting(temp);
+			CharacterSelecting(characterNumber);
 			// Coins are deducted after the unlock, e.g. 500 coins and cost 300 leaves "200".
 			playerCoins=playerCoins-characterCostValue;
 			
@@ -391,8 +391,8 @@ public class CharacterSelection : MonoBehaviour
 	}
 	void RewardCoinsForFb()
 	{
-		string saveBank = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["FbLikeCoins"]);
-		if (saveBank == "false") {
+		string fbLikeRewarded = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["FbLikeCoins"]);
+		if (fbLikeRewarded == "false") {
 			playerCoins = int.Parse((string)gameManager.playerDetailsDict ["Coins"]);
 			playerCoins += 100;
 			gameManager.playerDetailsDict ["Coins"] = (playerCoins).ToString ();
@@ -412,8 +412,8 @@ public class CharacterSelection : MonoBehaviour
 	void RewardCoinsForTwitter()
 	{
 		
-			string saveBank = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["TwitterFollowCoins"]);
-			if (saveBank == "false") {
+			string twitterFollowRewarded = string.Format ("{0}", Singleton.Instance.playerDetailsDict ["TwitterFollowCoins"]);
+			if (twitterFollowRewarded == "false") {
 				playerCoins = int.Parse((string)gameManager.playerDetailsDict ["Coins"]);
 				playerCoins += 100;
 				gameManager.playerDetailsDict ["Coins"] = (playerCoins).ToString ();

@@ -5,7 +5,7 @@ public class CoinContoller : MonoBehaviour {
 	public int coinValue;
 	bool isMagent;
 	Transform target;
-	Vector3 coin;
+	Vector3 toTarget;
 
 	Vector3 direction;
 	public GameObject childGameObject;
@@ -50,14 +50,14 @@ public class CoinContoller : MonoBehaviour {
 
 			}
 			if (target != null) {
-				coin = target.transform.position - this.transform.position;
+				toTarget = target.transform.position - this.transform.position;
 				if (isMagent) {
 					direction = target.transform.position - this.transform.position;
 					direction.Normalize ();
 					// A magnetised coin moves 70 units per second toward the target.
 					this.transform.position += direction * Time.deltaTime * 70;
 				}
-				if (isMagent && coin.magnitude < distanceHide) {
+				if (isMagent && toTarget.magnitude < distanceHide) {
 					// CoinCollected plays the collection sound too, so a magnetised pickup plays
 					// it twice.
 					CoinCollected();
@@ -65,7 +65,7 @@ public class CoinContoller : MonoBehaviour {
 				}
 				// A coin that reaches its target without the magnet just disappears and is not
 				// counted.
-				if (coin.magnitude < distanceHide) {
+				if (toTarget.magnitude < distanceHide) {
 					this.gameObject.SetActive (false);
 				}
 			}

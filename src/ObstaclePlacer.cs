@@ -57,10 +57,10 @@ public class ObstaclePlacer : MonoBehaviour {
 		{
 			int randomNumber = Random.Range(0, staticObstaclePointsList.Count);
 			
-			Transform go = staticObstaclePointsList[randomNumber];
-			if (!chosenStaticList.Contains(go))
+			Transform point = staticObstaclePointsList[randomNumber];
+			if (!chosenStaticList.Contains(point))
 			{
-				chosenStaticList.Add(go);
+				chosenStaticList.Add(point);
 			}
 			else
 			{
@@ -81,10 +81,10 @@ public class ObstaclePlacer : MonoBehaviour {
 				{
 					int randomNumber = Random.Range(0, dynamicObstaclePointsList.Count);
 					
-					Transform go = dynamicObstaclePointsList[randomNumber];
-					if (!chosenDynamicList.Contains(go))
+					Transform point = dynamicObstaclePointsList[randomNumber];
+					if (!chosenDynamicList.Contains(point))
 					{
-						chosenDynamicList.Add(go);
+						chosenDynamicList.Add(point);
 					}
 					else
 					{

@@ -65,9 +65,9 @@ public class PlayerLoseUIManager : MonoBehaviour
 		// time their waits with Time.realtimeSinceStartup, since scaled waits would never finish
 		// while timeScale is 0.
 		Time.timeScale = 0;
-		var dict = (IDictionary)gameManager.thiefDetailsDict[PlayerManager.thiefNumberfromPlist.ToString()];		
+		var currentThief = (IDictionary)gameManager.thiefDetailsDict[PlayerManager.thiefNumberfromPlist.ToString()];		
 
-		reviveNPlayCoins = int.Parse((string)dict["ReviveCost"]);
+		reviveNPlayCoins = int.Parse((string)currentThief["ReviveCost"]);
 		playerCurrentCoinCount = int.Parse((string)Singleton.Instance.playerDetailsDict["Coins"]);
 		thiefLeftImage.SetActive(false);
 		// The checkpoint cost is read from the previous thief's entry. For thief 1 there is no
@@ -75,8 +75,8 @@ public class PlayerLoseUIManager : MonoBehaviour
 		// at 0.
 		if(PlayerManager.thiefNumberfromPlist != 1)
 		{
-			var dict1 = (IDictionary)gameManager.thiefDetailsDict[(PlayerManager.thiefNumberfromPlist - 1).ToString()];
-			saveCheckPointCoins = int.Parse((string)dict1["CheckpointCost"]);
+			var previousThief = (IDictionary)gameManager.thiefDetailsDict[(PlayerManager.thiefNumberfromPlist - 1).ToString()];
+			saveCheckPointCoins = int.Parse((string)previousThief["CheckpointCost"]);
 		}
 
 		if(MainMenuUIManager.Instance.testFromWhichScreen == 1)

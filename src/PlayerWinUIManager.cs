@@ -46,9 +46,9 @@ public class PlayerWinUIManager :  MonoBehaviour {
 		// parse as int or int.Parse throws.
 		if(MainMenuUIManager.Instance.fromLALevel == 1 && Application.loadedLevelName == "LAGamePlay") {
 			highScoreDetails.SetActive(true);
-			string temp = (string)Singleton.Instance.playerDetailsDict["LAHighScore"];
-			if(int.Parse(temp) > PlayerManager.Instance.score) {
-				yourBestText.text = temp.ToString();
+			string highScore = (string)Singleton.Instance.playerDetailsDict["LAHighScore"];
+			if(int.Parse(highScore) > PlayerManager.Instance.score) {
+				yourBestText.text = highScore;
 			}
 			else {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
@@ -56,9 +56,9 @@ public class PlayerWinUIManager :  MonoBehaviour {
 		}
 		else if(MainMenuUIManager.Instance.fromGCLevel == 2 && Application.loadedLevelName == "GCGamePlay") {
 			highScoreDetails.SetActive(true);
-			string temp = (string)Singleton.Instance.playerDetailsDict["GCHighScore"];
-			if(int.Parse(temp) > PlayerManager.Instance.score) {
-				yourBestText.text = temp.ToString();
+			string highScore = (string)Singleton.Instance.playerDetailsDict["GCHighScore"];
+			if(int.Parse(highScore) > PlayerManager.Instance.score) {
+				yourBestText.text = highScore;
 			}
 			else {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
@@ -67,9 +67,9 @@ public class PlayerWinUIManager :  MonoBehaviour {
 		else if(MainMenuUIManager.Instance.fromAZLevel == 3 && Application.loadedLevelName == "AZGamePlay") {
 			highScoreDetails.SetActive(true);
 			yourBestText.text = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];
-			string temp = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];
-			if(int.Parse(temp) > PlayerManager.Instance.score) {
-				yourBestText.text = temp.ToString();
+			string highScore = (string)Singleton.Instance.playerDetailsDict["AZHighScore"];
+			if(int.Parse(highScore) > PlayerManager.Instance.score) {
+				yourBestText.text = highScore;
 			}
 			else {
 				yourBestText.text = PlayerManager.Instance.score.ToString();
@@ -166,10 +166,10 @@ public class PlayerWinUIManager :  MonoBehaviour {
 	
 	/// Updating highscore in dictionary
 	private void  UpdatingScoreInDict(string highscore) {
-		string temp = (string)Singleton.Instance.playerDetailsDict[highscore];
-			if(PlayerManager.Instance.score > int.Parse(temp)) {
-			temp = PlayerManager.Instance.score.ToString ();
-			Singleton.Instance.playerDetailsDict[highscore] = temp;
+		string highscoreString = (string)Singleton.Instance.playerDetailsDict[highscore];
+			if(PlayerManager.Instance.score > int.Parse(highscoreString)) {
+			highscoreString = PlayerManager.Instance.score.ToString ();
+			Singleton.Instance.playerDetailsDict[highscore] = highscoreString;
 			string playerDetails  = Json.Serialize (Singleton.Instance.playerDetailsDict);
 			DatabaseManager.Instance.SaveData (DatabaseManager.Instance.playerDetailsKey, playerDetails);
 			PlayerPrefs.Save();

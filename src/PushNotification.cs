@@ -35,12 +35,12 @@ public class PushNotification : MonoBehaviour
 	
 	void getAndroidDeviceId()
 	{
-		using (AndroidJavaClass jframeclass = new AndroidJavaClass("com.lorsafen.ronniecop.UnityPlayerNativeActivity"))
+		using (AndroidJavaClass playerActivity = new AndroidJavaClass("com.lorsafen.ronniecop.UnityPlayerNativeActivity"))
 		{
-	        string _haxToken = jframeclass.CallStatic<string> ("CallGetDeviceId");
+	        string deviceId = playerActivity.CallStatic<string> ("CallGetDeviceId");
 	        
 	        Debug.Log ("_haxToken <<<<<<<<------------>>>>>>>> received");
-	        gameManager.deviceToken = _haxToken;
+	        gameManager.deviceToken = deviceId;
 		}
 	}
 }

@@ -24,8 +24,8 @@ public class SavePointUIManager :  MonoBehaviour {
 		UpdateCoinsInUI();
 		// The checkpoint price comes from the current thief's entry; the key is the thief number
 		// as a string.
-		IDictionary temp = (IDictionary)gameManager.thiefDetailsDict[PlayerManager.thiefNumberfromPlist.ToString()];
-		saveCheckpointsCoins = int.Parse ((string)temp["CheckpointCost"]);
+		IDictionary thiefDetails = (IDictionary)gameManager.thiefDetailsDict[PlayerManager.thiefNumberfromPlist.ToString()];
+		saveCheckpointsCoins = int.Parse ((string)thiefDetails["CheckpointCost"]);
 		
 		glowImage.SetActive(true);
 		background.transform.GetComponent<Animator>().enabled =true;

@@ -493,12 +493,12 @@ public class ThiefController : CharacterMainClass
 					// The continue flag and saved-game flag are written together so a finished
 					// tournament cannot be resumed.
 					Singleton.Instance.playerDetailsDict ["CanContinueTournament"] = false; 
-					string CanContinueTournament = MiniJSON.Json.Serialize (Singleton.Instance.playerDetailsDict);
-					DatabaseManager.Instance.SaveData (DatabaseManager.Instance.playerDetailsKey, CanContinueTournament);
+					string encodedPlayerDetail = MiniJSON.Json.Serialize (Singleton.Instance.playerDetailsDict);
+					DatabaseManager.Instance.SaveData (DatabaseManager.Instance.playerDetailsKey, encodedPlayerDetail);
 
 					Singleton.Instance.savedGameDetail ["IsSavedData"] = false;
-					string IsSavedData = MiniJSON.Json.Serialize (Singleton.Instance.savedGameDetail);
-					DatabaseManager.Instance.SaveData (DatabaseManager.Instance.savedDetailsKey, IsSavedData);
+					string encodedSavedDetail = MiniJSON.Json.Serialize (Singleton.Instance.savedGameDetail);
+					DatabaseManager.Instance.SaveData (DatabaseManager.Instance.savedDetailsKey, encodedSavedDetail);
 					GameplayUIManager.Instance.lastThief = 1;
 					if (MainMenuUIManager.Instance.testFromWhichScreen == 2) {
 
@@ -638,17 +638,17 @@ public class ThiefController : CharacterMainClass
 		{
 			// Stats are keyed by the enemy count as a string; the values are stored as strings and
 			// parsed here.
-			IDictionary temp = (IDictionary)Singleton.GetInstance ().thiefDetailsDict ["" + PlayerManager.thiefNumberfromPlist];
-			thiefTypeNumber = int.Parse ((string)temp ["ThiefTypeNumber"]);
-			powerupPercentage = int.Parse ((string)temp ["PowerupPercentage"]);
-			attackFrequency = int.Parse ((string)temp ["AttackFrequency"]);
-			attackPower = int.Parse ((string)temp ["AttackPower"]);
-			health = int.Parse ((string)temp ["Health"]);
-			CoinsWhileRunning = int.Parse ((string)temp ["CoinsWhile running"]);
-			CoinsWhenDead = int.Parse ((string)temp ["CoinsWhen Dead"]);
+			IDictionary thiefDetails = (IDictionary)Singleton.GetInstance ().thiefDetailsDict ["" + PlayerManager.thiefNumberfromPlist];
+			thiefTypeNumber = int.Parse ((string)thiefDetails ["ThiefTypeNumber"]);
+			powerupPercentage = int.Parse ((string)thiefDetails ["PowerupPercentage"]);
+			attackFrequency = int.Parse ((string)thiefDetails ["AttackFrequency"]);
+			attackPower = int.Parse ((string)thiefDetails ["AttackPower"]);
+			health = int.Parse ((string)thiefDetails ["Health"]);
+			CoinsWhileRunning = int.Parse ((string)thiefDetails ["CoinsWhile running"]);
+			CoinsWhenDead = int.Parse ((string)thiefDetails ["CoinsWhen Dead"]);
 			// CoinsPerSecond of zero throws, and values above 100 give 0, which makes the modulo
 			// in UpdateAction throw.
-			CoinsDropTime = 100 / int.Parse ((string)temp ["CoinsPerSecond"]);
+			CoinsDropTime = 100 / int.Parse ((string)thiefDetails ["CoinsPerSecond"]);
 			GameplayUIManager.Instance.thiefHealthBar.fillAmount = 1.0f;
 			thiefMaxHealth = health;
 			GameplayUIManager.Instance._thiefHealthBar = 1;
