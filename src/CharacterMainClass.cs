@@ -735,7 +735,7 @@ public class CharacterMainClass : MonoBehaviour
             thiefDamageValue = (1 / (thiefMaxHealth / damageValue));
             // Rounding to three places means very small hits can round to 0 and leave the bar
             // unchanged while health still drops.
-            thiefDamageValue = (float)System.Math.Round((double)thiefDamageValue, 3);
+            thiefDamageValue = (float)System.Math.Round(thiefDamageValue, 3);
 
             float thiefHealth = GameplayUIManager.Instance.thiefHealthBar.fillAmount;
             thiefHealth -= thiefDamageValue;
@@ -748,7 +748,7 @@ public class CharacterMainClass : MonoBehaviour
         else
         {
             playerDamageValue = (1 / (ronMaxHealth / damageValue));
-            playerDamageValue = (float)System.Math.Round((double)playerDamageValue, 3);
+            playerDamageValue = (float)System.Math.Round(playerDamageValue, 3);
 
             float playerHealth = GameplayUIManager.Instance.playerHealthBar.fillAmount;
             playerHealth -= playerDamageValue;

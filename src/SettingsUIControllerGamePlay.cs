@@ -293,8 +293,8 @@ public class SettingsUIControllerGamePlay : MonoBehaviour {
       InitializeButtons();
 	  // While the popup is open, previews play through the select-music source and the main music
 	  // source is disabled. MusicSelectionPopUpDisable swaps them back.
-	  global::SoundManeger.Instance.audio.enabled = false;
-	  global::SoundManeger.Instance.selectMusicAudioSource.enabled = true;
+	  SoundManeger.Instance.audio.enabled = false;
+	  SoundManeger.Instance.selectMusicAudioSource.enabled = true;
 	}
 
 
@@ -310,8 +310,8 @@ public class SettingsUIControllerGamePlay : MonoBehaviour {
 
 		SoundManeger.Instance.BackButtonPressed ();
 
-      global::SoundManeger.Instance.audio.enabled = true;
-	  global::SoundManeger.Instance.selectMusicAudioSource.enabled = false;
+      SoundManeger.Instance.audio.enabled = true;
+	  SoundManeger.Instance.selectMusicAudioSource.enabled = false;
 	}
 
 

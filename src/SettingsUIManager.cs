@@ -550,7 +550,7 @@ public class SettingsUIManager : MonoBehaviour
             musicFiveText.color = Color.white;
             // Each pick rewrites the whole player details dictionary as JSON under
             // playerDetailsKey, not just the selected track.
-            gameManager.playerDetailsDict["SelectedMusic"] = (object)"bg1";
+            gameManager.playerDetailsDict["SelectedMusic"] = "bg1";
             var jsonData = MiniJSON.Json.Serialize(gameManager.playerDetailsDict);
             DatabaseManager.Instance.SaveData(DatabaseManager.Instance.playerDetailsKey, jsonData);
             //music selction
@@ -566,7 +566,7 @@ public class SettingsUIManager : MonoBehaviour
             musicThreeText.color = Color.white;
             musicFourText.color = Color.white;
             musicFiveText.color = Color.white;
-            gameManager.playerDetailsDict["SelectedMusic"] = (object)"bg2";
+            gameManager.playerDetailsDict["SelectedMusic"] = "bg2";
             var jsonData = MiniJSON.Json.Serialize(gameManager.playerDetailsDict);
             DatabaseManager.Instance.SaveData(DatabaseManager.Instance.playerDetailsKey, jsonData);
             //music selction
@@ -582,7 +582,7 @@ public class SettingsUIManager : MonoBehaviour
             musicThreeText.color = creamColor;
             musicFourText.color = Color.white;
             musicFiveText.color = Color.white;
-            gameManager.playerDetailsDict["SelectedMusic"] = (object)"bg5";
+            gameManager.playerDetailsDict["SelectedMusic"] = "bg5";
             var jsonData = MiniJSON.Json.Serialize(gameManager.playerDetailsDict);
             DatabaseManager.Instance.SaveData(DatabaseManager.Instance.playerDetailsKey, jsonData);
             //music selction
@@ -598,7 +598,7 @@ public class SettingsUIManager : MonoBehaviour
             musicThreeText.color = Color.white;
             musicFourText.color = creamColor;
             musicFiveText.color = Color.white;
-            gameManager.playerDetailsDict["SelectedMusic"] = (object)"bg3";
+            gameManager.playerDetailsDict["SelectedMusic"] = "bg3";
             var jsonData = MiniJSON.Json.Serialize(gameManager.playerDetailsDict);
             DatabaseManager.Instance.SaveData(DatabaseManager.Instance.playerDetailsKey, jsonData);
             //music selction
@@ -614,7 +614,7 @@ public class SettingsUIManager : MonoBehaviour
             musicThreeText.color = Color.white;
             musicFourText.color = Color.white;
             musicFiveText.color = creamColor;
-            gameManager.playerDetailsDict["SelectedMusic"] = (object)"bg4";
+            gameManager.playerDetailsDict["SelectedMusic"] = "bg4";
             var jsonData = MiniJSON.Json.Serialize(gameManager.playerDetailsDict);
             DatabaseManager.Instance.SaveData(DatabaseManager.Instance.playerDetailsKey, jsonData);
             //music selction

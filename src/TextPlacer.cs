@@ -19,7 +19,6 @@ public class TextPlacer : MonoBehaviour {
 		// Compares the name of Unity's SystemLanguage value. Dictionary keys do not always match
 		// it (all three Chinese names read "China"), and any unlisted language falls back to English.
 		language = Application.systemLanguage.ToString();
-		string os = SystemInfo.operatingSystem.ToString();
 
 		if(language == "English")
 		{

@@ -143,7 +143,7 @@ public class ThiefController : CharacterMainClass
 		
 		// Runs once per frame until death stops it by name; the trailing yield return 0 waits one
 		// frame.
-		while (!false) {
+		while (true) {
 			if(disableApprienceEffect && shouldStartRun){
 				disableApprienceEffect = false;
 				thiefApperianceEffect.SetActive(false);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug (kept in Host.LogLines, printed only when UNITY_LOG is set), MissingReferenceException, SystemInfo, AndroidJavaClass (answers the device id from Host.AndroidDeviceId) and the editor attributes.
+// Stand-in for Unity's Debug (printed only when UNITY_LOG is set), MissingReferenceException, AndroidJavaClass (answers the device id from Host.AndroidDeviceId) and the editor attributes.
 using System;
 
 namespace UnityEngine
@@ -16,11 +16,6 @@ namespace UnityEngine
 	public class MissingReferenceException : SystemException
 	{
 		public MissingReferenceException(string message) : base(message) { }
-	}
-
-	public static class SystemInfo
-	{
-		public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
 	}
 
 	/// The game's native Android activity is not here: every static call answers the device id that the host holds.
