@@ -40,7 +40,7 @@ public class FeedbackManager : MonoBehaviour
 	public Text GetFeedbackText( int type )
 	{
 		
-		if (type == 1)
+		if (type == (int)textType.damageType)
 		{
 			foreach	(Text text in damageTextList)
 			{
@@ -51,7 +51,7 @@ public class FeedbackManager : MonoBehaviour
 			}
 		}
 		
-		if (type == 2)
+		if (type == (int)textType.coinType)
 		{
 			foreach	(Text text in coinTextList)
 			{
@@ -63,7 +63,7 @@ public class FeedbackManager : MonoBehaviour
 			}
 		}
 
-		if (type == 3)
+		if (type == (int)textType.effectType)
 		{
 			foreach	(Text text in effectTextList)
 			{
@@ -91,7 +91,7 @@ public class FeedbackManager : MonoBehaviour
 		}
 
 		// Effect particles still play for type 3 even when no free text was found.
-		if (_type == 3)
+		if (_type == (int)textType.effectType)
 		{
 			StartCoroutine(ShowParticales(_text));
 		}
