@@ -68,7 +68,7 @@ public class CharacterMainClass : MonoBehaviour
 
     public float speedMove = 5f;
 
-    float crouchHeight = 2f;
+    float standingHeight = 2f;
     Vector3 tempParentPos;
 
     [HideInInspector]
@@ -146,7 +146,7 @@ public class CharacterMainClass : MonoBehaviour
 
     void Awake()
     {
-        crouchHeight = characterController.height;
+        standingHeight = characterController.height;
     }
 
     IEnumerator WaitAndUpdate(float delay)
@@ -557,7 +557,7 @@ public class CharacterMainClass : MonoBehaviour
         characterController.center = new Vector3(0f, 1f, 0f);
         // Gives back the height stored in Awake, so Awake must run before any crouch or jump
         // shrinks the controller.
-        characterController.height = crouchHeight;
+        characterController.height = standingHeight;
         if (powerUpState != CharacterState.None)
         {
             if (powerUpState == CharacterState.FireMode)
