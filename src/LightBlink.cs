@@ -20,10 +20,10 @@ public class LightBlink : MonoBehaviour {
 				light.intensity = 0f;
 		}
 		else{
-			PlayerBlink();
+			Blink();
 		}
 	}
-	void PlayerBlink()
+	void Blink()
 	{
 		// Every other light toggles on or off every 0.07 seconds.
 		if (Time.time > blinkTimer) {
