@@ -12,7 +12,6 @@ public class CameraWobble : MonoBehaviour {
 	public float _speed;
 
 
-	private Transform cameraTransform;
 	Quaternion _rotation;
 	Vector3 _pos;
 	bool wobbling;
@@ -20,7 +19,6 @@ public class CameraWobble : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		wobbling =true;
-		cameraTransform =transform;
 		_rotation = transform.localRotation;
 		_pos = transform.localPosition;
 	
@@ -38,10 +36,10 @@ public class CameraWobble : MonoBehaviour {
 			SideJumpright();
 			// Snaps the roll back to the angle captured in Start before the queued tweens run, so
 			// tilts do not build on each other.
-			cameraTransform.localRotation = _rotation;
+			transform.localRotation = _rotation;
 		}else if (Input.GetKeyDown(KeyCode.A)) {
 			SideJumpleft();
-			cameraTransform.localRotation = _rotation;
+			transform.localRotation = _rotation;
 		}else if (Input.GetKeyDown(KeyCode.S)) {
 			slidingCam();
 		}else if (Input.GetKeyDown(KeyCode.W)) {
@@ -75,7 +73,7 @@ public class CameraWobble : MonoBehaviour {
 		iTween.MoveBy(gameObject, iTween.Hash("y", 3f, "easetype", "easeOutSine", "looptype", "none", "delay", 1.2f, "speed", 10f));
 		// Resets to the start position at once; the dip and rise tweens begin from here on later
 		// frames.
-		cameraTransform.localPosition = _pos;
+		transform.localPosition = _pos;
 		wobbling = true;
 	}
 	void jumpCam(){
@@ -83,7 +81,7 @@ public class CameraWobble : MonoBehaviour {
 		iTween.Stop ();
 		iTween.MoveBy(gameObject, iTween.Hash("y", 1f, "easetype", "easeInSine", "looptype", "none", "time", 1f, "speed", 10f));
 		iTween.MoveBy(gameObject, iTween.Hash("y", -1f, "easetype", "easeOutSine", "looptype", "none", "delay", 1f, "speed", 10f));
-		cameraTransform.localPosition = _pos;
+		transform.localPosition = _pos;
 		wobbling = true;
 	}
 
