@@ -52,7 +52,7 @@ public class CoinContoller : MonoBehaviour {
 			if (target != null) {
 				toTarget = target.transform.position - this.transform.position;
 				if (isMagent) {
-					direction = target.transform.position - this.transform.position;
+					direction = toTarget;
 					direction.Normalize ();
 					// A magnetised coin moves 70 units per second toward the target.
 					this.transform.position += direction * Time.deltaTime * 70;
